@@ -113,7 +113,7 @@ public class SpaPageStoryController : BaseView
         SpaPageManager.Instance.StartCoroutine(SpaPageManager.Instance.ShowLevelComplete());
     }
 
-    public void ShowSkipButton(int action)
+    public void ShowSkipButton(int action = 0)
     {
         m_ClickSkipAction = action;
         btnSkip.gameObject.SetActive(true);

@@ -1,0 +1,18 @@
+/// <summary>
+/// The bag shown close up; closing it completes the bag job on the page.
+/// </summary>
+public class BagPopup : BasePopUp
+{
+    protected override void OnClose()
+    {
+        base.OnClose();
+
+        MakeupPageManager.Instance.viewController.BagComplete();
+    }
+
+    public void ClosePopup()
+    {
+        StopAllCoroutines();
+        Close();
+    }
+}

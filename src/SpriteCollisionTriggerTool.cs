@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// A world sprite tool. While m_drag is dragged, each frame the first of its colliders that
+/// holds the dragTarget's position becomes hoverCollider2D and onHover is raised. On release it
+/// goes back.
+/// </summary>
+public class SpriteCollisionTriggerTool : BaseTool
+{
+    public SpriteDrag m_drag;
+
+    public Collider2D[] colliders = new Collider2D[0];
+
+    [HideInInspector]
+    public Collider2D hoverCollider2D;
+
+    public UnityEvent<SpriteCollisionTriggerTool> onHover = new UnityEvent<SpriteCollisionTriggerTool>();
+
+    public UnityEvent<SpriteCollisionTriggerTool> onStartDrag = new UnityEvent<SpriteCollisionTriggerTool>();
+
+    // Raised on release, before the drag goes back.
+    public UnityEvent<SpriteCollisionTriggerTool> onEndDrag = new UnityEvent<SpriteCollisionTriggerTool>();
+
+    void Awake()
+    {
+        if (!m_drag)
+            m_drag = GetComponent<SpriteDrag>();
+        m_drag.OnBeginDragAction += OnDragBegin;
+        m_drag.OnEndDragAction += OnDragEnd;
+    }
+
+    void OnDestroy()
+    {
+        if (m_drag)
+        {
+            m_drag.OnBeginDragAction -= OnDragBegin;
+            m_drag.OnEndDragAction -= OnDragEnd;
+        }
+    }
+
+    void OnDragBegin(SpriteDrag drag)
+    {
+        if (isActiveAndEnabled)
+            onStartDrag.Invoke(this);
+    }
+
+    void OnDragEnd(SpriteDrag drag)
+    {
+        if (!isActiveAndEnabled)
+            return;
+        onEndDrag.Invoke(this);
+        m_drag.BackPosition();
+    }
+
+    void Update()
+    {
+        if (!m_drag || !m_drag.isDragging || colliders == null)
+            return;
+
+        Vector2 point = m_drag.dragTarget.position;
+        foreach (Collider2D c in colliders)
+        {
+            if (c && c.enabled && c.gameObject.activeInHierarchy && c.OverlapPoint(point))
+            {
+                hoverCollider2D = c;
+                onHover.Invoke(this);
+                return;
+            }
+        }
+    }
+}
