@@ -150,7 +150,12 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             Type t = v.GetType();
-            if (t.IsValueType || v is string || v is Delegate) return v;
+            // A listener bound to an object of the cloned hierarchy is bound to its counterpart, as
+            // serialized listeners are.
+            if (v is Delegate d)
+                return d.Target is Object to && map.TryGetValue(to, out var dt) && d.GetInvocationList().Length == 1
+                    ? Delegate.CreateDelegate(t, dt, d.Method) : v;
+            if (t.IsValueType || v is string) return v;
             if (map.TryGetValue(v, out var done)) return done;
             if (v is Array a && a.Rank == 1)
             {
