@@ -139,7 +139,8 @@ namespace UnityEngine
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    object v = f.GetValue(target), n = CopyValue(v, map);
+                    // Delegates are not serialized: a clone starts with no subscribers.
+                    object v = f.GetValue(target), n = v is Delegate ? null : CopyValue(v, map);
                     if (!ReferenceEquals(v, n)) f.SetValue(target, n);
                 }
             }
@@ -150,8 +151,8 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             Type t = v.GetType();
-            // A listener bound to an object of the cloned hierarchy is bound to its counterpart, as
-            // serialized listeners are.
+            // A UnityEvent listener bound to an object of the cloned hierarchy is bound to its
+            // counterpart, as serialized listeners are.
             if (v is Delegate d)
                 return d.Target is Object to && map.TryGetValue(to, out var dt) && d.GetInvocationList().Length == 1
                     ? Delegate.CreateDelegate(t, dt, d.Method) : v;
