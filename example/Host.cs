@@ -95,11 +95,19 @@ public class Host
     }
 
     // Anywhere in the live hierarchy, first match, active first; a clone also answers to its prefab's name.
+    // "a/b" names a b whose parent is an a (for children of the same name under different parents).
     public GameObject Find(string name)
     {
         List<GameObject> hits = StandIn.RootObjects.SelectMany(g => g.GetComponentsInChildren<Transform>(true))
-            .Where(t => t.name == name || t.name == name + "(Clone)").Select(t => t.gameObject).ToList();
+            .Where(t => Named(t, name)).Select(t => t.gameObject).ToList();
         return hits.FirstOrDefault(g => g.activeInHierarchy) ?? hits.FirstOrDefault();
+    }
+
+    static bool Named(Transform t, string name)
+    {
+        int cut = name.LastIndexOf('/');
+        string last = name.Substring(cut + 1);
+        return t && (t.name == last || t.name == last + "(Clone)") && (cut < 0 || Named(t.parent, name.Substring(0, cut)));
     }
 
     void Load(string level)

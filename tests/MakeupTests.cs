@@ -43,6 +43,7 @@ public class MakeupTests
         Assert.Equal(0.9f, Page.viewController.bella.localPosition.x, 3);
         Assert.True(Page.uiController.firstBar.gameObject.activeInHierarchy);
         Assert.Equal("Level_Makeup/bg.jpg", SpriteName(Page.viewController.m_Bg));
+        Assert.Equal("Level_FacialCare/Girl.png", Page.viewController.m_GirlAnimMat.mainTexture.name);
         Assert.Equal(0, BlockLayer.Count);
     }
 
