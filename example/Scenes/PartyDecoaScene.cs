@@ -47,19 +47,21 @@ public static class PartyDecoaScene
         Add<ParticleSystem>(besom);
         SpriteCollisionTriggerTool besomTool = Add<SpriteCollisionTriggerTool>(besom);
         besomTool.m_drag = Add<SpriteDrag>(besom);
-        besomTool.colliders = new Collider2D[] { spot(s1, "Leaf1", -1, -2.5f, 0.8f, 0.6f), spot(s1, "Leaf2", 0.5f, -2.8f, 0.8f, 0.6f), spot(s1, "Leaf3", 2, -2.4f, 0.8f, 0.6f) };
+        besomTool.colliders = new Collider2D[]
+        {
+            spot(s1, "Leaf1", -1, -2.5f, 0.8f, 0.6f), spot(s1, "Leaf2", 0.5f, -2.8f, 0.8f, 0.6f), spot(s1, "Leaf3", 2, -2.4f, 0.8f, 0.6f),
+        };
         besomTool.onHover.AddListener(view.OnBesomHover);
 
-        // Each drop spot is big enough to hold the pointer after the tool's zoom.
+        // Each drop spot is big enough to hold the pointer after the tool's zoom, and holds what the tool shows.
         BoxCollider2D blanket = spot(s2, "Blanket", -0.3f, -1.3f, 3, 2.4f);
         view.m_Blanket = blanket.transform;
         SceneKit.Sprite(view.m_Blanket, "Image", 0, 0);
         BoxCollider2D lightSpot = spot(s2, "LightSpot", 0.85f, 1.3f, 2, 2.4f);
-        view.m_DecorateLight = Path(s2, "DecorateLight").transform;
+        view.m_DecorateLight = Path(lightSpot.transform, "DecorateLight").transform;
         Add<Animator>(view.m_DecorateLight.gameObject);
         BoxCollider2D basketSpot = spot(s2, "BasketSpot", -2.8f, -2.6f, 1.2f, 1.2f);
-        view.m_Basket = Path(s2, "Basket").transform;
-        view.m_Basket.localPosition = new Vector3(-2.8f, -2.6f, 0);
+        view.m_Basket = Path(basketSpot.transform, "Basket").transform;
         // The flowers sit in the basket; each style places them itself, high above this point.
         Transform[] decorates = new Transform[3];
         for (int i = 0; i < 3; i++)
@@ -73,11 +75,12 @@ public static class PartyDecoaScene
         view.m_Decorate2 = decorates[1];
         view.m_Decorate3 = decorates[2];
         BoxCollider2D musicSpot = spot(s2, "RecorderSpot", 0.8f, -1.3f, 1.6f, 2.4f);
-        Add<ParticleSystem>(Path(s2, "Music"));
-        view.m_Recorder = Path(s2, "Music/Recorder").transform;
+        Add<ParticleSystem>(musicSpot.gameObject);
+        view.m_Recorder = Path(musicSpot.transform, "Recorder").transform;
         BoxCollider2D skySpot = spot(s2, "TelescopeSpot", 2.5f, 2, 1.6f, 1.2f);
-        view.m_Telescope = Path(s2, "Telescope").transform;
-        view.m_Star = Path(s2, "Star").transform;
+        view.m_Telescope = Path(skySpot.transform, "Telescope").transform;
+        view.m_Star = Path(skySpot.transform, "Star").transform;
+        view.m_Star.localPosition = new Vector3(0, 1, 0);
         Add<ParticleSystem>(view.m_Star.gameObject);
         view.anim = Add<SkeletonAnimation>(Path(s2, "Kids/Anim"));
         foreach (Transform t in new[] { view.m_DecorateLight, view.m_Basket, view.m_Recorder, view.m_Telescope, view.m_Star })

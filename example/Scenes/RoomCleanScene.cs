@@ -92,7 +92,7 @@ public static class RoomCleanScene
         Transform left = Ui(ui.transform, "Left", -568, 0), top = Ui(ui.transform, "Top", 0, 384);
         ui.btnHome = Img(top, "BtnHome", -480, 80).rectTransform;
         ui.btnStore = Img(top, "BtnStore", 480, 80).rectTransform;
-        ui.btnMoregame = Img(top, "BtnMoregame", -480, 80).rectTransform;
+        ui.btnMoregame = Img(top, "BtnMoregame", -360, 80).rectTransform;
         ui.btnProgress = Img(Ui(ui.transform, "Right", 568, 0), "BtnProgress", 100, 250).rectTransform;
         ui.firstBar = Ui(left, "FirstBar", -90, 0);
         Img(ui.firstBar, "Bg", 0, 0);
