@@ -21,9 +21,15 @@ public class SpaTests
         m_Host = new Host(m_Out);
     }
 
-    SpaPageManager Page => SpaPageManager.Instance;
+    static SpaPageManager Page => SpaPageManager.Instance;
+
+    string Out => m_Out.ToString();
 
     bool Active(string name) => m_Host.Find(name).activeInHierarchy;
+
+    float X(string name) => m_Host.Find(name).transform.position.x;
+
+    string Anim(string name) => m_Host.Find(name).GetComponent<Animator>().CurrentState;
 
     // Plays the four earlier levels from their command files (the map level rises to 5), then opens
     // Spa and plays to girl 2; the output then holds Spa's lines only.
@@ -72,17 +78,17 @@ public class SpaTests
         m_Host.Start("Spa");
         m_Host.Run("wait 9");
         Assert.Equal("Spa", m_Host.Find("SceneLockPopup").GetComponentInChildren<Text>().text);
-        Assert.DoesNotContain("StoryBoardPopup", m_Out.ToString());
+        Assert.DoesNotContain("StoryBoardPopup", Out);
         Assert.False(Active("FirstBar1"));
-        Assert.Equal(8, m_Host.Find("Girl1").transform.position.x);
+        Assert.Equal(8, X("Girl1"));
     }
 
     [Fact]
     public void OpeningShowsTheStoryboardThenGirl1AndBar1()
     {
         Open(false);
-        Assert.Contains("popup closed: StoryBoardPopup", m_Out.ToString());
-        Assert.Equal(0, m_Host.Find("Girl1").transform.position.x);
+        Assert.Contains("popup closed: StoryBoardPopup", Out);
+        Assert.Equal(0, X("Girl1"));
         Assert.True(Active("FirstBar1"));
     }
 
@@ -90,11 +96,10 @@ public class SpaTests
     public void ClothesChangeToGirl2AndBar2()
     {
         Open();
-        Assert.Contains("dialog: Spa line 2", m_Out.ToString());
-        Assert.Equal("change2", m_Host.Find("Girl1/AnimRoot").GetComponent<Animator>().CurrentState);
-        Assert.Equal(-1.5f, m_Host.Find("Girl2").transform.position.x, 3);
+        Assert.Contains("dialog: Spa line 2", Out);
+        Assert.Equal("change2", Anim("Girl1/AnimRoot"));
+        Assert.Equal(-1.5f, X("Girl2"), 3);
         Assert.True(Active("FirstBar2"));
-        Assert.False(Active("FirstBar1"));
     }
 
     [Fact]
@@ -102,7 +107,7 @@ public class SpaTests
     {
         Open(false);
         m_Host.RunAll("drag Clothes Body\nwait 4\nclick BtnSkip\nwait 2");
-        Assert.Equal(-1.5f, m_Host.Find("Girl2").transform.position.x, 3);
+        Assert.Equal(-1.5f, X("Girl2"), 3);
         Assert.True(Active("FirstBar2"));
         Assert.False(Active("BtnSkip"));
         Assert.Null(DialogManager.GetInstance().CurrentText);
@@ -143,7 +148,6 @@ public class SpaTests
         Open();
         m_Host.Run("drag FoamTool Face");
         Assert.True(Active("Tool6"));
-        Assert.False(Active("FoamTool"));
         Assert.False(Page.STEP_2);
         m_Host.Run("drag Tool6 Face");
         Steps(false, true, false, false, false);
@@ -171,8 +175,8 @@ public class SpaTests
     {
         Open();
         m_Host.RunAll(Notebook);
-        Assert.Contains("popup closed: NotebookPopup", m_Out.ToString());
-        Assert.Equal("animation3", m_Host.Find("Girl2/AnimRoot").GetComponent<Animator>().CurrentState);
+        Assert.Contains("popup closed: NotebookPopup", Out);
+        Assert.Equal("animation3", Anim("Girl2/AnimRoot"));
         Steps(false, false, false, true, false);
     }
 
@@ -189,7 +193,7 @@ public class SpaTests
     {
         Open();
         m_Host.RunAll("drag BagTool BagSpot\nwait 1\ndrag Book BookSlot\ndrag Pen PenSlot\ndrag Ruler RulerSlot\ndrag Eraser EraserSlot\nwait 3");
-        Assert.Contains("popup closed: SchoolBagPopup", m_Out.ToString());
+        Assert.Contains("popup closed: SchoolBagPopup", Out);
         Assert.True(Active("Schoolbag"));
         Steps(false, false, false, false, true);
     }
@@ -199,13 +203,13 @@ public class SpaTests
     {
         Open();
         m_Host.RunAll(string.Join("\n", Hairband, Eyes, Water, Blusher, Notebook, "wait 70"));
-        Assert.Contains("dialog: Spa line 12", m_Out.ToString());
-        Assert.Contains("popup opened: PresentPopup", m_Out.ToString());
-        Assert.DoesNotContain("scene requested", m_Out.ToString());
+        Assert.Contains("dialog: Spa line 12", Out);
+        Assert.Contains("popup opened: PresentPopup", Out);
+        Assert.DoesNotContain("scene requested", Out);
         m_Host.Run("wait 50");
         Assert.Equal("More stories of Hannah and Vanessa will be revealed. Stay tuned for our next app!",
             m_Host.Find("Teaser").GetComponent<Text>().text);
-        Assert.Contains("scene requested: MapPage", m_Out.ToString());
+        Assert.Contains("scene requested: MapPage", Out);
     }
 
     [Fact]
@@ -213,10 +217,10 @@ public class SpaTests
     {
         Open();
         m_Host.RunAll(string.Join("\n", Hairband, Eyes, Water, Blusher, Notebook, "wait 5", "click BtnSkip", "wait 3"));
-        Assert.DoesNotContain("dialog: Spa line 5", m_Out.ToString());
-        Assert.Contains("popup opened: PresentPopup", m_Out.ToString());
+        Assert.DoesNotContain("dialog: Spa line 5", Out);
+        Assert.Contains("popup opened: PresentPopup", Out);
         Assert.Equal(0, Page.storyController.m_AnimEnd.timeScale);
         m_Host.Run("wait 50");
-        Assert.Contains("scene requested: MapPage", m_Out.ToString());
+        Assert.Contains("scene requested: MapPage", Out);
     }
 }

@@ -21,7 +21,8 @@ public static class SpaScene
         page.togetherParticle = Particle(root, "Particles/Together");
         page.levelfinishParticle = Particle(root, "Particles/LevelFinish");
 
-        // The view: girl 1 before the change of clothes, girl 2 (her face areas, at world x - 1.5) after it.
+        // The view: girl 1 before the change of clothes, girl 2 after it; girl 2's face (centre 0.7, 1.2 once she
+        // is in) holds the areas the handlers look up.
         SpaPageViewController view = page.viewController = Add<SpaPageViewController>(Path(root, "View"));
         view.bg = Sprite(view.transform, "Bg", 0, 0);
         view.m_Girl1Mat = Mat();
@@ -49,7 +50,7 @@ public static class SpaScene
             Sprite(area.transform, "Inflamed", 0, 0);
         }
         Collider2D[] cheeks = { Area(g, "Cheek1", 1.65f, 0.75f), Area(g, "Cheek2", 2.75f, 0.75f) };
-        Collider2D face = Area(g, "Face", 2.2f, 1.2f, 1.6f, 2.2f);
+        Area(g, "Face", 2.2f, 1.2f, 1.6f, 2.2f);
         view.m_FaceDiry = Path(g, "FaceDirty").transform;
         for (int i = 1; i <= 4; i++)
         {
@@ -234,20 +235,23 @@ public static class SpaScene
     // A bar tool: a UI image with a drag and a trigger over the target colliders.
     static CollisionTriggerTool Tool(Transform bar, string name, float y, params Collider2D[] targets)
     {
-        GameObject go = Img(bar, name, 0, y).gameObject;
-        go.AddComponent<UGUIDrag>();
-        CollisionTriggerTool tool = go.AddComponent<CollisionTriggerTool>();
+        CollisionTriggerTool tool = Dragged(bar, name, y).AddComponent<CollisionTriggerTool>();
         tool.colliders = targets;
         return tool;
     }
 
     static T Scrub<T>(Transform bar, string name, float y, ScribbleCheckData data) where T : ScribbleCleanTool
     {
-        GameObject go = Img(bar, name, 0, y).gameObject;
-        go.AddComponent<UGUIDrag>();
-        T tool = go.AddComponent<T>();
+        T tool = Dragged(bar, name, y).AddComponent<T>();
         tool.checkData = data;
         return tool;
+    }
+
+    static GameObject Dragged(Transform bar, string name, float y)
+    {
+        GameObject go = Img(bar, name, 0, y).gameObject;
+        go.AddComponent<UGUIDrag>();
+        return go;
     }
 
     // Points on the face (world, centre 0.7, 1.2) along the stroke from a tool of the second bar at y.
