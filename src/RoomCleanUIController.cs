@@ -1,38 +1,16 @@
 using UnityEngine;
-using System.Collections;
-using DG.Tweening;
-using UnityEngine.UI;
 
 /// <summary>
 /// Bars and buttons of the room-cleaning level. The first bar holds Tool1 to Tool6; Tool5 stays
 /// disabled until EnableTool5 and Tool6 stays hidden until ActiveTool(6).
 /// </summary>
-public class RoomCleanUIController : MonoBehaviour
+public class RoomCleanUIController : LevelUIController
 {
-    public RectTransform btnHome;
-
-    public RectTransform btnStore;
-
-    public RectTransform btnMoregame;
-
-    public RectTransform btnProgress;
-
-    public RectTransform firstBar;
-
-    public RectTransform secondBar;
-
-    private RectTransform m_SecondContent;
-
     public RectTransform m_TTIcons;
 
-    public Image m_WhiteMask;
-
-    void Awake()
+    protected override void Awake()
     {
-        this.firstBar.gameObject.SetActive(false);
-        this.secondBar.gameObject.SetActive(false);
-
-        m_SecondContent = secondBar.Find("ScrollBar/Viewport/Content") as RectTransform;
+        base.Awake();
 
         m_TTIcons.gameObject.SetActive(false);
 
@@ -45,35 +23,6 @@ public class RoomCleanUIController : MonoBehaviour
     public void UnlockToolsAndDecoras()
     {
         UnlockToolIcons(m_TTIcons);
-    }
-
-    void UnlockToolIcons(Transform icons)
-    {
-        if (icons)
-        {
-            // Includes inactive children, needed because Awake hides the icon group.
-            ToolIconButton[] bs = icons.GetComponentsInChildren<ToolIconButton>(true);
-            foreach (ToolIconButton b in bs)
-            {
-                b.Unlock(false);
-            }
-        }
-    }
-
-    public void UnlockLevels()
-    {
-        BaseTool[] bs = firstBar.GetComponentsInChildren<BaseTool>(true);
-        foreach (BaseTool b in bs)
-        {
-            if (b.iapShopType == IapPopUp.IapShopType.Full_Level)
-            {
-                b.Unlock();
-            }
-        }
-    }
-
-    public void Init()
-    {
     }
 
     #region 工具
@@ -97,180 +46,20 @@ public class RoomCleanUIController : MonoBehaviour
 
     #region 移动位置
 
-    public IEnumerator ShowUI()
-    {
-        BlockLayer.Show("BlockLayer2");
-        firstBar.gameObject.SetActive(true);
-
-        // Children 1 to 6 start 200 left and slide back one by one once the bar has landed.
-        for (int i = 1; i < firstBar.childCount && i < 7; i++)
-        {
-            RectTransform child = firstBar.GetChild(i) as RectTransform;
-            Vector2 pos = child.anchoredPosition;
-            pos.x -= 200f;
-            child.anchoredPosition = pos;
-        }
-
-        yield return new WaitForSeconds(0.1f);
-
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing");
-        yield return firstBar.DOAnchorPosX(85, 0.4f).SetEase(Ease.OutBack).WaitForCompletion();
-
-        yield return new WaitForSeconds(0.05f);
-
-        for (int i = 1; i < firstBar.childCount && i < 7; i++)
-        {
-            RectTransform child = firstBar.GetChild(i) as RectTransform;
-            child.DOAnchorPosX(child.anchoredPosition.x + 200f, 0.25f).SetEase(Ease.OutBack);
-            yield return new WaitForSeconds(0.1f);
-
-            AudioManager.Instance.PlaySoundEffect("UI/button_common");
-        }
-
-        BlockLayer.Remove();
-
-        yield return new WaitForSeconds(0.25f);
-
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing");
-        btnStore.DOAnchorPosY(-60, 0.2f).SetEase(Ease.OutBack);
-        btnHome.DOAnchorPosY(-60, 0.2f).SetEase(Ease.OutBack).SetDelay(0.1f);
-        btnMoregame.DOAnchorPosY(-170, 0.2f).SetEase(Ease.OutBack).SetDelay(0.2f);
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing", 1, 0.2f);
-
-        btnProgress.DOAnchorPosX(-88, 0.2f).SetEase(Ease.OutBack).SetDelay(0.5f);
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing", 1, 0.5f);
-    }
-
-    public void ShowFirstBar()
-    {
-        firstBar.gameObject.SetActive(true);
-        firstBar.DOKill();
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing");
-        firstBar.DOAnchorPosX(85, 0.4f).SetEase(Ease.OutBack);
-    }
-
-    public void HideFirstBar()
-    {
-        // Kills any running slide so two tweens do not fight over the bar's X position.
-        firstBar.DOKill();
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing");
-        firstBar.DOAnchorPosX(-90, 0.4f).SetEase(Ease.InBack).OnComplete(() =>
-        {
-            firstBar.gameObject.SetActive(false);
-        });
-    }
-
-    public void HideBtns()
-    {
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing");
-        btnProgress.DOScale(Vector3.zero, 0.2f);
-        btnStore.DOScale(Vector3.zero, 0.2f);
-        btnMoregame.DOScale(Vector3.zero, 0.2f);
-        btnHome.DOScale(Vector3.zero, 0.2f);
-    }
-
-    public void ShowProgressChangeAnim()
-    {
-        btnProgress.DOKill();
-        btnProgress.DOLocalRotate(new Vector3(0, 0, 360), 1, RotateMode.FastBeyond360).SetEase(Ease.InOutQuart).OnComplete(() =>
-        {
-            btnProgress.localRotation = Quaternion.identity;
-        });
-    }
-
     public void ShowSecondBarWithTTIcons()
     {
         ShowSecondBar(m_TTIcons);
     }
 
-    /// <summary>
-    /// First bar leaves from 0.4 to 0.8 s, second bar enters from 1.0 to 1.4 s and removes the
-    /// block, then the icons slide down.
-    /// </summary>
-    public void ShowSecondBar(RectTransform bar)
+    // Closing the TT bar completes STEP_4 once.
+    protected override void OnSecondBarClosed(Transform icons)
     {
-        BlockLayer.Show("BlockLayer2");
-        ClearSecondBarContent();
-
-        firstBar.DOKill();
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing", 1, 0.3f);
-        firstBar.DOAnchorPosX(-90, 0.4f).SetDelay(0.4f).SetEase(Ease.InBack).OnComplete(() =>
+        if (icons == m_TTIcons && !RoomCleanManager.Instance.STEP_4)
         {
-            firstBar.gameObject.SetActive(false);
-        });
-
-        secondBar.gameObject.SetActive(true);
-        bar.gameObject.SetActive(true);
-        bar.SetParent(m_SecondContent);
-        bar.localScale = Vector3.one;
-        bar.anchoredPosition = new Vector2(0, bar.sizeDelta.y * 0.5f);
-        m_SecondContent.sizeDelta = new Vector2(m_SecondContent.sizeDelta.x, bar.sizeDelta.y);
-        m_SecondContent.anchoredPosition = Vector2.zero;
-
-        secondBar.DOKill();
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing", 1, 0.9f);
-        secondBar.DOAnchorPosX(85, 0.4f).SetDelay(1f).SetEase(Ease.OutBack).OnComplete(() =>
-        {
-            BlockLayer.Remove();
-        });
-
-        bar.DOKill();
-        bar.DOAnchorPosY(0, 0.75f).SetDelay(1.4f).SetEase(Ease.InOutSine);
-    }
-
-    /// <summary>
-    /// Each BlockLayer.Show is matched by one Remove. Closing the TT bar completes STEP_4 once.
-    /// </summary>
-    public void HideSecondBar(bool showFirstBar)
-    {
-        BlockLayer.Show("BlockLayer2");
-        secondBar.DOKill();
-        AudioManager.Instance.PlaySoundEffect("UI/RopeSwing", 1, 0.4f);
-        secondBar.DOAnchorPosX(-120, 0.4f).SetDelay(0.4f).SetEase(Ease.InBack).OnComplete(() =>
-        {
-            secondBar.gameObject.SetActive(false);
-
-            if (!showFirstBar)
-            {
-                BlockLayer.Remove();
-            }
-
-            if (m_SecondContent.childCount == 1 && m_SecondContent.GetChild(0) == m_TTIcons)
-            {
-                if (!RoomCleanManager.Instance.STEP_4)
-                {
-                    RoomCleanManager.Instance.STEP_4 = true;
-                    RoomCleanManager.Instance.quanpingParticle.Play();
-                    RoomCleanManager.Instance.CheckLevelComplete(true);
-                    AudioManager.Instance.PlaySoundEffect("UI/magic");
-                }
-            }
-        });
-
-        if (showFirstBar)
-        {
-            firstBar.gameObject.SetActive(true);
-            firstBar.DOKill();
-            AudioManager.Instance.PlaySoundEffect("UI/RopeSwing", 1, 0.9f);
-            firstBar.DOAnchorPosX(85, 0.4f).SetDelay(0.9f).SetEase(Ease.OutBack).OnComplete(() =>
-            {
-                BlockLayer.Remove();
-            });
-        }
-    }
-
-    /// <summary>
-    /// Parks the bar held by the content off-screen under this object, so ShowSecondBar can
-    /// reparent it again.
-    /// </summary>
-    private void ClearSecondBarContent()
-    {
-        if (m_SecondContent.childCount > 0)
-        {
-            RectTransform t = m_SecondContent.GetChild(0) as RectTransform;
-            t.SetParent(this.transform);
-            t.anchoredPosition = new Vector2(2000, 2000);
-            t.gameObject.SetActive(false);
+            RoomCleanManager.Instance.STEP_4 = true;
+            RoomCleanManager.Instance.quanpingParticle.Play();
+            RoomCleanManager.Instance.CheckLevelComplete(true);
+            AudioManager.Instance.PlaySoundEffect("UI/magic");
         }
     }
 
@@ -284,25 +73,4 @@ public class RoomCleanUIController : MonoBehaviour
     }
 
     #endregion
-
-    public IEnumerator FlashWhiteScreen(float fadeInTime = 0.8f, float fadeOutTime = 0.8f)
-    {
-        m_WhiteMask.gameObject.SetActive(true);
-
-        // An exact 0 skips the fade-in and shows full white at once.
-        if (fadeInTime == 0)
-        {
-            m_WhiteMask.color = new Color(1, 1, 1, 1);
-        }
-        else
-        {
-            m_WhiteMask.DOFade(1, fadeInTime);
-            yield return new WaitForSeconds(fadeInTime);
-        }
-
-        m_WhiteMask.DOFade(0, fadeOutTime);
-        yield return new WaitForSeconds(fadeOutTime);
-
-        m_WhiteMask.gameObject.SetActive(false);
-    }
 }

@@ -1,9 +1,8 @@
-// Stand-in for DOTween: the easing curves the game uses (Unset means the default, OutQuad).
+// Stand-in for DOTween: the easing curves the game uses.
 namespace DG.Tweening
 {
     public enum Ease
     {
-        Unset,
         Linear,
         OutQuad,
         OutSine,

@@ -57,10 +57,6 @@ namespace DG.Tweening
             {
                 return;
             }
-            if (m_LoopType == LoopType.Yoyo && m_LoopsDone % 2 == 1)
-            {
-                t = 1 - t;
-            }
             m_Apply(Eased(m_Ease, t));
         }
 

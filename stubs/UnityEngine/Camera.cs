@@ -4,9 +4,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 3.84f;
-        public bool orthographic { get; set; } = true;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         // The first enabled camera tagged "MainCamera" on an active object.
         public static Camera main

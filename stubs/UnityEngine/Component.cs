@@ -10,14 +10,10 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.m_Transform;
         public override string name { get => m_GameObject.name; set => m_GameObject.name = value; }
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
-        public bool CompareTag(string t) => m_GameObject.tag == t;
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 
         // Clears engine state a clone must not share with its original.
         internal virtual void ResetClone() { }
@@ -45,8 +41,6 @@ namespace UnityEngine
         internal bool m_Awoken, m_Live, m_Started, m_StartQueued;
 
         public Coroutine StartCoroutine(IEnumerator routine) => StandIn.StartRoutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(IEnumerator routine) => StandIn.StopRoutines(this, routine);
         public void StopAllCoroutines() => StandIn.StopRoutines(this, null);
 
         internal override void ResetClone() => m_Awoken = m_Live = m_Started = m_StartQueued = false;

@@ -16,33 +16,9 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     // Waits while keepWaiting is true (checked once a frame).
-    public abstract class CustomYieldInstruction : YieldInstruction, IEnumerator
+    public abstract class CustomYieldInstruction : YieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        public override bool keepWaiting => m_Predicate();
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < m_Until;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -80,7 +56,7 @@ namespace UnityEngine
             object y = m_Routine.Current;
             m_Frame = Time.frameCount;
             if (y is WaitForSeconds s) m_Until = StandIn.s_Time + s.m_Seconds;
-            else if (y is IEnumerator e && !(y is CustomYieldInstruction)) y = StandIn.StartRoutine(m_Owner, e);
+            else if (y is IEnumerator e) y = StandIn.StartRoutine(m_Owner, e);
             m_Wait = y;
             if (y is Coroutine c && !c.m_Done) (c.m_Waiters ??= new List<Coroutine>()).Add(this);
         }

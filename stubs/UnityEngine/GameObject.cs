@@ -26,7 +26,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => !m_Destroyed && ActiveChain && !m_Transform.root.gameObject.m_Asset;
-        public bool CompareTag(string t) => tag == t;
 
         // activeSelf of this object and all its parents, assets included.
         internal bool ActiveChain

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Animator, ParticleSystem, AudioClip and AudioSource (they remember what plays).
+// Stand-in for the Unity engine: Animator, ParticleSystem and AudioClip (they remember what plays).
 namespace UnityEngine
 {
     public class Animator : Behaviour
@@ -14,8 +14,6 @@ namespace UnityEngine
         bool m_Playing;
         MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
 
-        public bool isPlaying => m_Playing;
-        public bool isStopped => !m_Playing;
         public MainModule main => new MainModule(this);
         public void Play(bool withChildren = true) => Set(true, withChildren);
         public void Stop(bool withChildren = true) => Set(false, withChildren);
@@ -41,40 +39,5 @@ namespace UnityEngine
         }
     }
 
-    public class AudioClip : Object
-    {
-        public float length { get; private set; }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) =>
-            new AudioClip { name = name, length = (float)lengthSamples / frequency };
-    }
-
-    // Plays nothing; isPlaying is true for the clip's length (or while looping) after Play.
-    public class AudioSource : Behaviour
-    {
-        bool m_Playing;
-        double m_Start;
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
-        // The clip last given to PlayOneShot (stand-in only).
-        public AudioClip LastOneShot { get; private set; }
-
-        public bool isPlaying => m_Playing && clip != null && (loop || StandIn.s_Time - m_Start < clip.length);
-        public void Play()
-        {
-            m_Playing = clip != null;
-            m_Start = StandIn.s_Time;
-        }
-        public void PlayDelayed(float delay)
-        {
-            Play();
-            m_Start += delay;
-        }
-        public void Stop() => m_Playing = false;
-        public void Pause() => m_Playing = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => LastOneShot = clip;
-    }
+    public class AudioClip : Object { }
 }

@@ -7,8 +7,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int s_NextId;
@@ -16,10 +14,8 @@ namespace UnityEngine
         internal bool m_Destroyed;
         int m_Id = ++s_NextId;
         string m_Name = "";
-        public HideFlags hideFlags;
 
         public virtual string name { get => m_Name; set => m_Name = value; }
-        public int GetInstanceID() => m_Id;
         public override string ToString() => this ? name + " (" + GetType().FullName + ")" : "null";
         public override bool Equals(object other) => ReferenceEquals(this, other) || (other == null && m_Destroyed);
         public override int GetHashCode() => m_Id;
@@ -37,22 +33,14 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t = 0f) => StandIn.DestroyLater(obj, t);
         public static void DestroyObject(Object obj, float t = 0f) => StandIn.DestroyLater(obj, t);
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) => StandIn.DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object target) { }
 
         // Live objects on active GameObjects, never assets.
         public static T[] FindObjectsOfType<T>() where T : Object =>
             StandIn.s_Objects.Where(g => g.activeInHierarchy)
                 .SelectMany(g => new Object[] { g }.Concat(g.m_Components)).OfType<T>().ToArray();
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            Clone(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
-            Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            Clone(original, parent, false, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent);
 
         internal Object Shallow()
         {
@@ -65,7 +53,7 @@ namespace UnityEngine
         // Copies an asset such as a material or texture.
         internal virtual Object Copy() => Shallow();
 
-        static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot) where T : Object
+        static T Clone<T>(T original, Transform parent) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -89,17 +77,6 @@ namespace UnityEngine
             else
             {
                 t.Link(parent);
-                if (worldStays)
-                {
-                    t.position = st.position;
-                    t.rotation = st.rotation;
-                    t.localScale = Vector3.Scale(st.lossyScale, Transform.Inverse(parent.lossyScale));
-                }
-            }
-            if (pos.HasValue)
-            {
-                t.position = pos.Value;
-                t.rotation = rot.Value;
             }
             StandIn.Sync(go);
             return (T)map[original];

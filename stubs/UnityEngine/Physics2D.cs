@@ -47,18 +47,12 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-    }
+    public class Collider : Component { }
 
     public struct RaycastHit2D
     {
         public Collider2D collider;
         public Vector2 point;
-        public Transform transform => collider != null ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     // Hits are the enabled colliders on active objects that hold the point and whose layer is in the mask.
@@ -67,7 +61,6 @@ namespace UnityEngine
         public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = -1) =>
             StandIn.s_Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_Components.OfType<Collider2D>())
                 .Where(c => c.Hit(point, layerMask)).OrderBy(c => c.transform.position.z).ToArray();
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = -1) => OverlapPointAll(point, layerMask).FirstOrDefault();
         // Tests the origin only (callers pass a zero-length ray).
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1) =>
             OverlapPointAll(origin, layerMask).Select(c => new RaycastHit2D { collider = c, point = origin }).ToArray();
@@ -80,9 +73,6 @@ namespace UnityEngine
         public int value { get; set; }
 
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Length ? s_Names[layer] : "";
-        public static int GetMask(params string[] layerNames) =>
-            layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
     }

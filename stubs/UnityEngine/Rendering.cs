@@ -4,10 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureWrapMode { Repeat, Clamp }
     public enum SpriteMeshType { FullRect, Tight }
-    public enum LineTextureMode { Stretch, Tile, DistributePerSegment, RepeatPerSegment }
+    public enum LineTextureMode { Stretch }
 
     public class Renderer : Component
     {
@@ -33,7 +32,6 @@ namespace UnityEngine
             }
             set => sharedMaterial = value;
         }
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         internal override void ResetClone() => m_Own = false;
     }
@@ -42,19 +40,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-
-        public override Bounds bounds
-        {
-            get
-            {
-                if (sprite == null) return base.bounds;
-                Bounds b = sprite.bounds;
-                Vector3 s = transform.lossyScale;
-                return new Bounds(transform.TransformPoint(b.center), new Vector3(Math.Abs(b.size.x * s.x), Math.Abs(b.size.y * s.y), 0));
-            }
-        }
     }
 
     public class LineRenderer : Renderer
@@ -62,15 +47,12 @@ namespace UnityEngine
         Vector3[] m_Positions = new Vector3[0];
         public float startWidth { get; set; } = 1;
         public float endWidth { get; set; } = 1;
-        public bool useWorldSpace { get; set; } = true;
         public LineTextureMode textureMode { get; set; }
         public int positionCount
         {
             get => m_Positions.Length;
             set => Array.Resize(ref m_Positions, Math.Max(0, value));
         }
-        public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
-        public Vector3 GetPosition(int index) => m_Positions[index];
         public void SetPositions(Vector3[] positions) => Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));
     }
 
@@ -99,17 +81,11 @@ namespace UnityEngine
         internal override Object Copy() => new Material(this);
 
         T Get<T>(string key, T fallback) => m_Values.TryGetValue(key, out var v) && v is T t ? t : fallback;
-        public bool HasProperty(string key) => m_Values.ContainsKey(key);
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetTexture(string key, Texture value) => m_Values[key] = value;
         public Texture GetTexture(string key) => Get<Texture>(key, null);
         public void SetFloat(string key, float value) => m_Values[key] = value;
-        public float GetFloat(string key) => Get(key, 0f);
-        public void SetColor(string key, Color value) => m_Values[key] = value;
-        public Color GetColor(string key) => Get(key, Color.white);
         public void SetTextureScale(string key, Vector2 value) => m_Values[key + "_ST"] = value;
-        public Vector2 GetTextureScale(string key) => Get(key + "_ST", Vector2.one);
     }
 
     public class Texture : Object
@@ -126,9 +102,6 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-
-        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
 
         // Reads the size from a PNG or JPEG header; other data leaves the texture as it was.
         public bool LoadImage(byte[] data, bool markNonReadable = false)
@@ -169,9 +142,6 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
-        public Bounds bounds => new Bounds(
-            new Vector3((rect.width / 2 - pivot.x) / pixelsPerUnit, (rect.height / 2 - pivot.y) / pixelsPerUnit, 0),
-            new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
 
         // pivot is given as a fraction of the rect and kept in pixels, as Unity does.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f, uint extrude = 0,

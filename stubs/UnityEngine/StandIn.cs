@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         internal static readonly List<(Object obj, double due)> s_Doomed = new List<(Object, double)>();
         internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
-        internal static double s_Time, s_Unscaled;
+        internal static double s_Time;
         static readonly Dictionary<(Type, string), MethodInfo> s_Messages = new Dictionary<(Type, string), MethodInfo>();
 
         // Called with the scene name when the game asks for a scene load.
@@ -57,15 +57,12 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = deltaTime;
-            Time.deltaTime = deltaTime * Time.timeScale;
+            Time.deltaTime = deltaTime;
             s_Time += Time.deltaTime;
-            s_Unscaled += deltaTime;
             Input.NextFrame();
             RunStarts();
             Broadcast("Update");
             RunCoroutines(false);
-            Broadcast("LateUpdate");
             RunCoroutines(true);
             for (int i = 0; i < s_Doomed.Count; i++)
             {
@@ -89,10 +86,9 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Doomed.Clear();
             s_Resources.Clear();
-            s_Time = s_Unscaled = 0;
+            s_Time = 0;
             Time.frameCount = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = 0;
-            Time.timeScale = 1;
+            Time.deltaTime = 0;
             Input.Clear();
             PlayerPrefs.DeleteAll();
             LastSceneRequested = null;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Time, Debug, Resources, PlayerPrefs, Application, SceneManager and Assert.
+// Stand-in for the Unity engine: Time, Debug, Resources, PlayerPrefs, Application, SceneManager and an empty Assertions namespace.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,23 +7,14 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time => (float)StandIn.s_Time;
-        public static float unscaledTime => (float)StandIn.s_Unscaled;
-        public static float realtimeSinceStartup => (float)StandIn.s_Unscaled;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
 
     // One line to standard output, read at call time.
     public static class Debug
     {
-        public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.Out.WriteLine("Error: " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogException(Exception exception) => StandIn.LogException(exception);
     }
 
     // What the host registered with StandIn.AddResource; an unknown path gives null.
@@ -36,7 +27,6 @@ namespace UnityEngine
             if (o is GameObject g && typeof(Component).IsAssignableFrom(typeof(T))) return g.GetComponent<T>();
             return null;
         }
-        public static Object Load(string path) => Load<Object>(path);
     }
 
     // Kept in memory only.
@@ -45,13 +35,7 @@ namespace UnityEngine
         internal static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();
         static T Get<T>(string key, T fallback) => s_Values.TryGetValue(key, out var v) && v is T t ? t : fallback;
         public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, defaultValue);
-        public static string GetString(string key, string defaultValue = "") => Get(key, defaultValue);
         public static void SetInt(string key, int value) => s_Values[key] = value;
-        public static void SetFloat(string key, float value) => s_Values[key] = value;
-        public static void SetString(string key, string value) => s_Values[key] = value;
-        public static bool HasKey(string key) => s_Values.ContainsKey(key);
-        public static void DeleteKey(string key) => s_Values.Remove(key);
         public static void DeleteAll() => s_Values.Clear();
         public static void Save() { }
     }
@@ -60,7 +44,6 @@ namespace UnityEngine
     {
         internal static string s_StreamingAssets;
         public static string streamingAssetsPath => s_StreamingAssets ?? Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static bool isPlaying => true;
     }
 }
 
@@ -79,12 +62,5 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Assertions
 {
-    public static class Assert
-    {
-        public static void IsTrue(bool condition, string message = null)
-        {
-            if (!condition) Debug.LogError("Assertion failed. " + message);
-        }
-        public static void IsNotNull(object value, string message = null) => IsTrue(value != null && !(value is Object o && !o), message);
-    }
+    public static class Assert { }
 }

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform (parent chain, local and world values), RectTransform and its utility.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         // The place in the hierarchy and the local values; a Transform replaced by a RectTransform shares
         // them with it, so references kept to the old one still work.
@@ -36,7 +35,6 @@ namespace UnityEngine
         }
         public int childCount => m_Children.Count;
         public Transform GetChild(int index) => m_Children[index];
-        public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         // "a/b" walks down by child names.
         public Transform Find(string path)
@@ -57,7 +55,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
@@ -66,7 +63,6 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
@@ -109,7 +105,6 @@ namespace UnityEngine
             get => m_Parent == null ? m_Rot : m_Parent.rotation * m_Rot;
             set => m_Rot = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => m_Parent == null ? m_Scale : Vector3.Scale(m_Parent.lossyScale, m_Scale);
 
         public Vector3 TransformPoint(Vector3 p)
@@ -132,31 +127,10 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition
         {
             get => new Vector2(m_Pos.x, m_Pos.y);
             set => m_Pos = new Vector3(value.x, value.y, m_Pos.z);
-        }
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
-    }
-
-    public static class RectTransformUtility
-    {
-        // With no camera the screen point is the world point (an overlay canvas).
-        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
-        {
-            worldPoint = cam == null ? (Vector3)screenPoint : cam.ScreenToWorldPoint(screenPoint);
-            worldPoint.z = rect.position.z;
-            return true;
-        }
-        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
-        {
-            ScreenPointToWorldPointInRectangle(rect, screenPoint, cam, out var world);
-            localPoint = rect.InverseTransformPoint(world);
-            return true;
         }
     }
 }
