@@ -56,19 +56,6 @@ public class FacialCarePageManager : GamePageManager
 
     public IEnumerator ShowLevelComplete()
     {
-        BlockLayer.Show("BlockLayer2");
-        yield return new WaitForSeconds(0.5f);
-        // The unlocked map level is only ever raised to 4, never lowered.
-        if (UnlockManager.instance.GetUnlockMapLevel() < 4)
-        {
-            BasePageManager.sharedData["UnlockedMap"] = 4;
-            UnlockManager.instance.SetMapLevel(4);
-        }
-        UnlockManager.instance.SaveLvCompleteCount();
-        AudioManager.Instance.PlaySoundEffect("UI/MagicWand");
-        levelfinishParticle.Play();
-        yield return new WaitForSeconds(2f);
-        BlockLayer.Remove();
-        BasePopUp.Show<PresentPopupController>("PresentPopup");
+        return CompleteLevel(4);
     }
 }

@@ -100,6 +100,27 @@ public class GamePageManager : BasePageManager
     }
 
     /// <summary>
+    /// The level end: the unlocked map level rises to mapLevel (it is never lowered), the completed
+    /// count is saved, and the reward popup opens once input is unblocked.
+    /// </summary>
+    protected IEnumerator CompleteLevel(int mapLevel)
+    {
+        BlockLayer.Show("BlockLayer2");
+        yield return new WaitForSeconds(0.5f);
+        if (UnlockManager.instance.GetUnlockMapLevel() < mapLevel)
+        {
+            sharedData["UnlockedMap"] = mapLevel;
+            UnlockManager.instance.SetMapLevel(mapLevel);
+        }
+        UnlockManager.instance.SaveLvCompleteCount();
+        AudioManager.Instance.PlaySoundEffect("UI/MagicWand");
+        levelfinishParticle.Play();
+        yield return new WaitForSeconds(2f);
+        BlockLayer.Remove();
+        BasePopUp.Show<PresentPopupController>("PresentPopup");
+    }
+
+    /// <summary>
     /// Sets the praise pool. Setting the same pool again keeps its order going.
     /// </summary>
     public void SetSounds(params string[] sounds)

@@ -63,19 +63,6 @@ public class MakeupPageManager : GamePageManager
 
     public IEnumerator ShowLevelComplete()
     {
-        BlockLayer.Show("BlockLayer2");
-        yield return new WaitForSeconds(0.5f);
-        // The unlocked map level is only ever raised to 5, never lowered.
-        if (UnlockManager.instance.GetUnlockMapLevel() < 5)
-        {
-            BasePageManager.sharedData["UnlockedMap"] = 5;
-            UnlockManager.instance.SetMapLevel(5);
-        }
-        UnlockManager.instance.SaveLvCompleteCount();
-        AudioManager.Instance.PlaySoundEffect("UI/MagicWand");
-        levelfinishParticle.Play();
-        yield return new WaitForSeconds(2f);
-        BlockLayer.Remove();
-        BasePopUp.Show<PresentPopupController>("PresentPopup");
+        return CompleteLevel(5);
     }
 }

@@ -95,19 +95,6 @@ public class PartyDecoaManager : GamePageManager
 
     public IEnumerator ShowLevelComplete()
     {
-        BlockLayer.Show("BlockLayer2");
-        yield return new WaitForSeconds(0.5f);
-        // The unlocked map level is only ever raised to 3, never lowered.
-        if (UnlockManager.instance.GetUnlockMapLevel() < 3)
-        {
-            BasePageManager.sharedData["UnlockedMap"] = 3;
-            UnlockManager.instance.SetMapLevel(3);
-        }
-        UnlockManager.instance.SaveLvCompleteCount();
-        AudioManager.Instance.PlaySoundEffect("UI/MagicWand");
-        levelfinishParticle.Play();
-        yield return new WaitForSeconds(2f);
-        BlockLayer.Remove();
-        BasePopUp.Show<PresentPopupController>("PresentPopup");
+        return CompleteLevel(3);
     }
 }
