@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Camera (orthographic screen/world mapping), Screen and Input.
+// Stand-in for the Unity engine: Camera (orthographic screen/world mapping).
 namespace UnityEngine
 {
     public class Camera : Behaviour
@@ -29,37 +29,6 @@ namespace UnityEngine
         {
             Vector3 c = transform.position;
             return new Vector3((p.x - c.x) * Scale + Screen.width / 2f, (p.y - c.y) * Scale + Screen.height / 2f, p.z - c.z);
-        }
-    }
-
-    public static class Screen
-    {
-        public static int width { get; internal set; } = 1136;
-        public static int height { get; internal set; } = 768;
-    }
-
-    // The mouse as the host sets it; Down/Up hold for the frame that follows the change. No touches.
-    public static class Input
-    {
-        internal static Vector3 s_Position;
-        internal static bool s_Button, s_Last, s_Down, s_Up;
-
-        public static Vector3 mousePosition => s_Position;
-        public static int touchCount => 0;
-        public static bool GetMouseButton(int button) => button == 0 && s_Button;
-        public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
-        public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;
-
-        internal static void NextFrame()
-        {
-            s_Down = s_Button && !s_Last;
-            s_Up = !s_Button && s_Last;
-            s_Last = s_Button;
-        }
-        internal static void Clear()
-        {
-            s_Position = Vector3.zero;
-            s_Button = s_Last = s_Down = s_Up = false;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Transform (parent chain, local and world values), RectTransform and its utility.
+// Stand-in for the Unity engine: Transform (parent chain, local and world values).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -121,16 +121,5 @@ namespace UnityEngine
         // 1/s per axis; a zero axis stays zero.
         internal static Vector3 Inverse(Vector3 s) =>
             new Vector3(s.x == 0 ? 0 : 1 / s.x, s.y == 0 ? 0 : 1 / s.y, s.z == 0 ? 0 : 1 / s.z);
-    }
-
-    // A UI transform: anchoredPosition is the local x, y; sizeDelta a stored size.
-    public sealed class RectTransform : Transform
-    {
-        public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchoredPosition
-        {
-            get => new Vector2(m_Pos.x, m_Pos.y);
-            set => m_Pos = new Vector3(value.x, value.y, m_Pos.z);
-        }
     }
 }

@@ -1,14 +1,6 @@
-// Stand-in for the Unity engine: Animator, ParticleSystem and AudioClip (they remember what plays).
+// Stand-in for the Unity engine: ParticleSystem with its main module and start color (it remembers whether it plays).
 namespace UnityEngine
 {
-    public class Animator : Behaviour
-    {
-        public float speed { get; set; } = 1f;
-        // The state last asked for with Play (stand-in only, for the host to read).
-        public string CurrentState { get; private set; }
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => CurrentState = stateName;
-    }
-
     public class ParticleSystem : Component
     {
         bool m_Playing;
@@ -38,6 +30,4 @@ namespace UnityEngine
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
         }
     }
-
-    public class AudioClip : Object { }
 }

@@ -1,26 +1,10 @@
-// Stand-in for the Unity engine: coroutines and the yield instructions they wait on.
+// Stand-in for the Unity engine: Coroutine, a running routine and the yield instruction it waits on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    // Waits while keepWaiting is true (checked once a frame).
-    public abstract class CustomYieldInstruction : YieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;

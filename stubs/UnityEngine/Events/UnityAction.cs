@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine: UnityAction and UnityAction<T0> (UnityEngine.Events).
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine: HeaderAttribute, the inspector's header above a field (a marker only).
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+}

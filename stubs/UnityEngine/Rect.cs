@@ -1,0 +1,14 @@
+// Stand-in for the Unity engine: Rect, a position and a size.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Rect
+    {
+        public float x, y, width, height;
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+
+        public Vector2 size => new Vector2(width, height);
+    }
+}

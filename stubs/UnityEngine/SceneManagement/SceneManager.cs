@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: SceneManager (UnityEngine.SceneManagement), which hands load requests to the host.
+namespace UnityEngine.SceneManagement
+{
+    // A load request is handed to the host.
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            StandIn.LastSceneRequested = sceneName;
+            StandIn.SceneLoadRequested?.Invoke(sceneName);
+        }
+    }
+}

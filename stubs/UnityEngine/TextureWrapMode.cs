@@ -1,0 +1,5 @@
+// Stand-in for the Unity engine: TextureWrapMode, how a texture repeats.
+namespace UnityEngine
+{
+    public enum TextureWrapMode { Repeat, Clamp }
+}
