@@ -25,8 +25,8 @@ public class FacialCareTests
 
     GameObject Find(string name) => m_Host.Find(name);
 
-    static string CommandFile([CallerFilePath] string here = "") =>
-        File.ReadAllText(Path.Combine(Path.GetDirectoryName(here), "..", "example", "FacialCare.txt"));
+    static string CommandFile(string level = "FacialCare", [CallerFilePath] string here = "") =>
+        File.ReadAllText(Path.Combine(Path.GetDirectoryName(here), "..", "example", level + ".txt"));
 
     [Fact]
     public void OpeningShowsBellaAndTheFirstBar()
@@ -113,5 +113,19 @@ public class FacialCareTests
         Assert.Contains("popup opened: PresentPopup", m_Output.ToString());
         Assert.Equal(4, UnlockManager.instance.GetUnlockMapLevel());
         Assert.Equal("MapPage", StandIn.LastSceneRequested);
+    }
+
+    [Fact]
+    public void FacialCareCompletedAfterMakeupKeepsTheMapLevel()
+    {
+        m_Host = new Host(m_Output);
+        m_Host.Start("Makeup");
+        m_Host.RunAll(CommandFile("Makeup"));
+        Assert.Equal(5, UnlockManager.instance.GetUnlockMapLevel());
+        m_Host.Run("level FacialCare");
+        m_Host.RunAll(CommandFile());
+        Assert.True(Page.STEP_5);
+        Assert.Equal(2, m_Output.ToString().Split("popup opened: PresentPopup").Length - 1);
+        Assert.Equal(5, UnlockManager.instance.GetUnlockMapLevel());
     }
 }

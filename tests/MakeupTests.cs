@@ -105,6 +105,14 @@ public class MakeupTests
     }
 
     [Fact]
+    public void ClosingTheBlusherIconsBarSetsNoStep()
+    {
+        Play(Blusher.Take(3).ToArray(), new[] { "wait 2" });
+        Assert.False(Page.uiController.secondBar.gameObject.activeSelf);
+        Assert.Equal(new bool[5], new[] { Page.STEP_1, Page.STEP_2, Page.STEP_3, Page.STEP_4, Page.STEP_5 });
+    }
+
+    [Fact]
     public void HairpinSetsStep5()
     {
         Play(Hairpin);

@@ -75,6 +75,16 @@ public class PartyDecoaTests
     }
 
     [Fact]
+    public void BasketClosedWithNoFlowerOrLightWithFourPartsOfFiveSetsNoStep()
+    {
+        Play(new[] { "drag Tool3 BasketSpot", "click BtnClose", "wait 1" }, Lights.Take(6).ToArray(), new[] { "wait 4" });
+        Assert.Contains("popup closed: BasketPopup", m_Out.ToString());
+        Assert.False(Page.STEP_3);
+        Assert.False(Page.STEP_2);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<DecoaLightPopup>());
+    }
+
+    [Fact]
     public void RecorderPlaysAndSetsStep4()
     {
         Host host = Play(Music);

@@ -74,6 +74,16 @@ public class RoomCleanTests : IDisposable
     }
 
     [Fact]
+    public void OneFloorPieceWipedLeavesStep1Unset()
+    {
+        PlayUntil("Floor");
+        m_Host.Run("drag Tool1 RubbishOnGround1");
+        Assert.Null(Page.viewController.m_RubbishOnGround1.Find("Image"));
+        Assert.NotNull(Page.viewController.m_RubbishOnGround2.Find("Image"));
+        Assert.False(Page.STEP_1);
+    }
+
+    [Fact]
     public void DeskRubbishOnThePlateSetsStep2AndEnablesTool5()
     {
         PlayUntil("Stains");

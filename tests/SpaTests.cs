@@ -132,6 +132,16 @@ public class SpaTests
     }
 
     [Fact]
+    public void OneEyeOfTwoLeavesStep2Unset()
+    {
+        Open();
+        m_Host.RunAll("drag Dropper EyeL\nwait 1");
+        Assert.False(Active("EyeL"));
+        Assert.True(Active("EyeR"));
+        Steps(false, false, false, false, false);
+    }
+
+    [Fact]
     public void TowelsSetStep2ThenStep3()
     {
         Open();
