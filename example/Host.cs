@@ -20,7 +20,7 @@ public class Host
         ["Spa"] = SpaScene.Build,
     };
 
-    public float FramesPerSecond = 30;
+    public const float FramesPerSecond = 30;
 
     readonly TextWriter m_out;
     List<BasePopUp> m_popups = new List<BasePopUp>();
@@ -194,18 +194,17 @@ public class Host
         moved = moved ? moved : go.transform;
         Vector2 from = ScreenAt(go), to = ScreenAt(target), at = from;
         Pointer(from, true);
-        Send<IBeginDragHandler>(go, h => h.OnBeginDrag(Ptr(at, Vector2.zero, from)));
+        Send<IBeginDragHandler>(go, h => h.OnBeginDrag(Ptr(at)));
         Frame();
         int steps = 10, holdFrames = Mathf.RoundToInt(hold * FramesPerSecond);
         for (int i = 1; i <= steps + holdFrames; i++)
         {
-            Vector2 next = Vector2.Lerp(from, to, Mathf.Min(1f, (float)i / steps)), delta = next - at;
-            at = next;
+            at = Vector2.Lerp(from, to, Mathf.Min(1f, (float)i / steps));
             Pointer(at, true);
-            Send<IDragHandler>(go, h => h.OnDrag(Ptr(at, delta, from)));
+            Send<IDragHandler>(go, h => h.OnDrag(Ptr(at)));
             Frame();
         }
-        Send<IEndDragHandler>(go, h => h.OnEndDrag(Ptr(at, Vector2.zero, from)));
+        Send<IEndDragHandler>(go, h => h.OnEndDrag(Ptr(at)));
         Pointer(at, false);
         Vector3 last = moved ? moved.position : Vector3.zero;
         for (int i = 0, still = 0; still < 3; i++)
@@ -234,7 +233,7 @@ public class Host
         }
         WaitBlock();
         Vector2 at = ScreenAt(go);
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ptr(at, Vector2.zero, at)));
+        Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ptr(at)));
         Frame();
     }
 
@@ -301,7 +300,7 @@ public class Host
         List<BasePopUp> popups = Popups();
         m_out.WriteLine("popups: " + (popups.Count > 0 ? string.Join(" ", popups.Select(Name)) : "none"));
         m_out.WriteLine("block layers: " + BlockLayer.Count);
-        m_out.WriteLine("map level: " + (UnlockManager.instance != null ? UnlockManager.instance.GetUnlockMapLevel().ToString() : "none"));
+        m_out.WriteLine("map level: " + UnlockManager.instance.GetUnlockMapLevel());
         m_out.WriteLine("last scene: " + (StandIn.LastSceneRequested ?? "none"));
     }
 
@@ -338,8 +337,7 @@ public class Host
 
     static void Pointer(Vector2 at, bool down) => StandIn.SetMouse(new Vector3(at.x, at.y, 0), down);
 
-    static PointerEventData Ptr(Vector2 at, Vector2 delta, Vector2 press) =>
-        new PointerEventData { position = at, delta = delta, pressPosition = press };
+    static PointerEventData Ptr(Vector2 at) => new PointerEventData { position = at };
 
     static bool Num(string s, out float v) =>
         float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out v) && v >= 0;

@@ -9,10 +9,4 @@ public class BagPopup : BasePopUp
 
         MakeupPageManager.Instance.viewController.BagComplete();
     }
-
-    public void ClosePopup()
-    {
-        StopAllCoroutines();
-        Close();
-    }
 }

@@ -91,8 +91,7 @@ public class BasePopUp : BaseView
 
     private void OnPurchased(string productId)
     {
-        // A popup gone without its OnDestroy ignores it.
-        if (this && productId == IapPopUp.IapShopType.Full_Level.ToString())
+        if (productId == IapPopUp.IapShopType.Full_Level.ToString())
         {
             OnUnlockContents();
         }

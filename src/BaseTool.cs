@@ -10,7 +10,7 @@ public class BaseTool : MonoBehaviour
 
     private bool m_Unlocked;
 
-    public bool IsLocked
+    private bool IsLocked
     {
         get
         {
@@ -19,7 +19,7 @@ public class BaseTool : MonoBehaviour
         }
     }
 
-    public virtual void Unlock()
+    public void Unlock()
     {
         Unlock(true);
     }

@@ -58,10 +58,4 @@ public class BasketPopup : BasePopUp
         PartyDecoaManager.Instance.viewController.ChangeFlower(icon);
         m_Finish = true;
     }
-
-    public void ClosePopup()
-    {
-        StopAllCoroutines();
-        Close();
-    }
 }

@@ -66,10 +66,4 @@ public class BeanPopup : BasePopUp
         BlockLayer.Remove();
         Close();
     }
-
-    public void ClosePopup()
-    {
-        StopAllCoroutines();
-        Close();
-    }
 }

@@ -72,19 +72,26 @@ public class CollisionTriggerTool : BaseTool
 
     void Update()
     {
-        if (!drager || !drager.isDragging || colliders == null)
+        if (!drager || !drager.isDragging)
             return;
 
-        Vector2 point = drager.triggerPos.position;
+        Collider2D hit = FirstHit(colliders, drager.triggerPos.position);
+        if (hit)
+        {
+            currentCollider = hit;
+            onHover.Invoke(this);
+        }
+    }
+
+    // The first of colliders that is enabled, active and holds point; null when none does.
+    public static Collider2D FirstHit(Collider2D[] colliders, Vector2 point)
+    {
         foreach (Collider2D c in colliders)
         {
             if (c && c.enabled && c.gameObject.activeInHierarchy && c.OverlapPoint(point))
-            {
-                currentCollider = c;
-                onHover.Invoke(this);
-                return;
-            }
+                return c;
         }
+        return null;
     }
 
     public void HideDraggingTip()

@@ -29,7 +29,7 @@ public class GamePageManager : BasePageManager
     // Per key, the sounds still to play before the pool starts again.
     private Dictionary<string, List<string>> m_SoundOrders = new Dictionary<string, List<string>>();
 
-    // Subclasses declare their own Awake, so the page is also set here and at start.
+    // Subclasses declare their own Awake, so the page is set here.
     void OnEnable()
     {
         gamePageInstance = this;
@@ -37,7 +37,6 @@ public class GamePageManager : BasePageManager
 
     protected virtual IEnumerator Start()
     {
-        gamePageInstance = this;
         AppStore.OnPurchased += OnPurchased;
         Loading.Show();
         StartPreLoad();
@@ -75,8 +74,7 @@ public class GamePageManager : BasePageManager
 
     private void OnPurchased(string productId)
     {
-        // A page gone without its OnDestroy (a subclass may declare its own) ignores it.
-        if (this && productId == IapPopUp.IapShopType.Full_Level.ToString())
+        if (productId == IapPopUp.IapShopType.Full_Level.ToString())
         {
             OnUnlockLevels();
             OnUnlockContents();

@@ -12,8 +12,6 @@ public class IapPopUp : BasePopUp
         Full_Level
     }
 
-    public IapShopType shopType = IapShopType.Full_Level;
-
     public static IapPopUp Show()
     {
         return Show<IapPopUp>("IapPopUp");
@@ -22,7 +20,7 @@ public class IapPopUp : BasePopUp
     public void Buy()
     {
         // The purchase, if any, is reported through AppStore.OnPurchased.
-        AppStore.Purchase(shopType.ToString(), (paid) => { });
+        AppStore.Purchase(IapShopType.Full_Level.ToString());
     }
 
     protected override void OnUnlockContents()

@@ -30,10 +30,4 @@ public class MakeupEyePopupController : BasePopUp
 
         MakeupPageManager.Instance.viewController.RefreshEyeStyle(this);
     }
-
-    public void ClosePopup()
-    {
-        StopAllCoroutines();
-        Close();
-    }
 }

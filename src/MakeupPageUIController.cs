@@ -41,16 +41,12 @@ public class MakeupPageUIController : LevelUIController
     // Each step is completed once, by the first close of its bar.
     protected override void OnSecondBarClosed(Transform icons)
     {
-        if (icons == eyelashIcons && !MakeupPageManager.Instance.STEP_2)
+        bool eyelash = icons == eyelashIcons && !MakeupPageManager.Instance.STEP_2;
+        bool colorMouth = icons == colorMouthIcons && !MakeupPageManager.Instance.STEP_3;
+        if (eyelash || colorMouth)
         {
-            MakeupPageManager.Instance.STEP_2 = true;
-            MakeupPageManager.Instance.quanpingParticle.Play();
-            MakeupPageManager.Instance.CheckLevelComplete(true);
-            AudioManager.Instance.PlaySoundEffect("UI/magic");
-        }
-        else if (icons == colorMouthIcons && !MakeupPageManager.Instance.STEP_3)
-        {
-            MakeupPageManager.Instance.STEP_3 = true;
+            MakeupPageManager.Instance.STEP_2 |= eyelash;
+            MakeupPageManager.Instance.STEP_3 |= colorMouth;
             MakeupPageManager.Instance.quanpingParticle.Play();
             MakeupPageManager.Instance.CheckLevelComplete(true);
             AudioManager.Instance.PlaySoundEffect("UI/magic");

@@ -35,9 +35,6 @@ public class ResManager
                 }
             }
         }
-        if (callback != null)
-        {
-            callback(texture);
-        }
+        callback(texture);
     }
 }

@@ -55,18 +55,14 @@ public class SpriteCollisionTriggerTool : BaseTool
 
     void Update()
     {
-        if (!m_drag || !m_drag.isDragging || colliders == null)
+        if (!m_drag || !m_drag.isDragging)
             return;
 
-        Vector2 point = m_drag.dragTarget.position;
-        foreach (Collider2D c in colliders)
+        Collider2D hit = CollisionTriggerTool.FirstHit(colliders, m_drag.dragTarget.position);
+        if (hit)
         {
-            if (c && c.enabled && c.gameObject.activeInHierarchy && c.OverlapPoint(point))
-            {
-                hoverCollider2D = c;
-                onHover.Invoke(this);
-                return;
-            }
+            hoverCollider2D = hit;
+            onHover.Invoke(this);
         }
     }
 }

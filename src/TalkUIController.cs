@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -20,7 +19,8 @@ public class TalkUIController : MonoBehaviour
         m_Left = transform.Find("Left").GetComponent<Image>();
         m_Right = transform.Find("Right").GetComponent<Image>();
         m_BtnNext = transform.Find("BtnNext").gameObject;
-        m_BtnNext.AddComponent<NextButton>().owner = this;
+        // A click reaches the components of the object clicked; iapShopType None never locks it.
+        m_BtnNext.AddComponent<ToolIconButton>().onClick.AddListener(OnNextClick);
         Hide();
     }
 
@@ -59,18 +59,12 @@ public class TalkUIController : MonoBehaviour
         m_BtnNext.SetActive(true);
     }
 
-    // Put on the next button, since a click reaches the components of the object clicked.
-    private class NextButton : MonoBehaviour, IPointerClickHandler
+    private void OnNextClick(GameObject btn)
     {
-        public TalkUIController owner;
-
-        public void OnPointerClick(PointerEventData eventData)
+        m_BtnNext.SetActive(false);
+        if (onNext != null)
         {
-            owner.m_BtnNext.SetActive(false);
-            if (owner.onNext != null)
-            {
-                owner.onNext();
-            }
+            onNext();
         }
     }
 }

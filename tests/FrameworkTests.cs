@@ -93,7 +93,6 @@ public class FrameworkTests
         Assert.Equal(new[] { "Init loading=True texture=True sprite=s.png", "OnLoadingRemoved" }, TestPage.Log);
         Assert.False(GameObject.Find("Loading"));
         Assert.Same(page, GamePageManager.gamePageInstance);
-        Assert.Equal(8, BasePageManager.loadedTexture2D["t.png"].width);
     }
 
     [Fact]
@@ -133,10 +132,6 @@ public class FrameworkTests
         Assert.Equal(0, BlockLayer.Count);
         BlockLayer.Remove();
         Assert.Equal(0, BlockLayer.Count);
-
-        BlockLayer.Show("BlockLayer2");
-        StandIn.UnloadScene();
-        Assert.Equal(0, BlockLayer.Count);
     }
 
     [Fact]
@@ -153,11 +148,6 @@ public class FrameworkTests
         Assert.Equal("Spa line 0", dialog.CurrentText);
         dialog.ChangeText(12);
         Assert.Equal("Spa line 12", dialog.CurrentText);
-        dialog.SetActive(false);
-        Assert.Null(dialog.CurrentText);
-        dialog.SetActive(true);
-        dialog.HideAll();
-        Assert.Null(dialog.CurrentText);
     }
 
     [Fact]

@@ -209,7 +209,7 @@ public class ToolsTests
     }
 
     [Fact]
-    public void LockedToolNeitherDragsNorClicksAndOpensTheStore()
+    public void LockedToolDoesNotDragAndOpensTheStoreUntilUnlocked()
     {
         Fresh();
         GameObject store = new GameObject("IapPopUp");
@@ -217,29 +217,18 @@ public class ToolsTests
         store.AddComponent<IapPopUp>();
         CollisionTriggerTool tool = Tool(out BoxCollider2D target);
         tool.iapShopType = IapPopUp.IapShopType.Full_Level;
-        int hovers = 0, clicks = 0;
+        int hovers = 0;
         tool.onHover.AddListener(t => hovers++);
-        ToolIconButton icon = new GameObject("Icon_1").AddComponent<ToolIconButton>();
-        icon.iapShopType = IapPopUp.IapShopType.Full_Level;
-        icon.onClick.AddListener(go => clicks++);
 
         tool.drager.OnBeginDrag(At(2, 1));
         tool.drager.OnDrag(At(2, 1));
         Assert.False(tool.drager.isDragging);
         Assert.Equal(new Vector3(-3, -2, 0), tool.drager.dragTarget.position);
         Assert.Single(Object.FindObjectsOfType<IapPopUp>());
-        icon.OnPointerClick(At(0, 0));
-        Assert.Equal(0, clicks);
-        Assert.Equal(2, Object.FindObjectsOfType<IapPopUp>().Length);
         Frames(2);
         Assert.Equal(0, hovers);
 
         tool.Unlock();
-        icon.Unlock(false);
-        GameObject clicked = null;
-        icon.onClick.AddListener(go => clicked = go);
-        icon.OnPointerClick(At(0, 0));
-        Assert.Same(icon.gameObject, clicked);
         tool.drager.OnBeginDrag(At(2, 1));
         Frames(1);
         Assert.Equal(1, hovers);

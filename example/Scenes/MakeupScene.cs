@@ -146,11 +146,11 @@ public static class MakeupScene
             SceneKit.Box(diamond.gameObject, 0.2f, 0.2f);
             SceneKit.Add<SpriteDrag>(diamond.gameObject);
         }
-        SceneKit.Add<ToolIconButton>(SceneKit.Path(eye, "BtnClose")).onClick.AddListener(g => g.GetComponentInParent<MakeupEyePopupController>().ClosePopup());
+        SceneKit.Add<ToolIconButton>(SceneKit.Path(eye, "BtnClose")).onClick.AddListener(g => g.GetComponentInParent<BasePopUp>().Close());
 
         Transform bag = SceneKit.Prefab("BagPopup");
         SceneKit.Add<BagPopup>(bag.gameObject);
-        SceneKit.Add<ToolIconButton>(SceneKit.Path(bag, "BtnClose")).onClick.AddListener(g => g.GetComponentInParent<BagPopup>().ClosePopup());
+        SceneKit.Add<ToolIconButton>(SceneKit.Path(bag, "BtnClose")).onClick.AddListener(g => g.GetComponentInParent<BasePopUp>().Close());
 
         SceneKit.Add<PresentPopupController>(SceneKit.Prefab("PresentPopup").gameObject);
     }

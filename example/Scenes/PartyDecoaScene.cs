@@ -201,7 +201,7 @@ public static class PartyDecoaScene
         {
             icon(basket.flowerIcons, "Flower_" + i, 80 * i - 400, 0).onClick.AddListener(basket.ChangeFlower);
         }
-        icon(bc, "BtnClose", 400, 250).onClick.AddListener(go => go.GetComponentInParent<BasketPopup>().ClosePopup());
+        icon(bc, "BtnClose", 400, 250).onClick.AddListener(go => go.GetComponentInParent<BasePopUp>().Close());
 
         Transform sp = Prefab("StarGamePopup");
         StarGamePopup starGame = Add<StarGamePopup>(sp.gameObject);

@@ -10,7 +10,6 @@ namespace DG.Tweening
         internal Object m_Target;
         internal float m_Delay;
         internal int m_Loops = 1;
-        internal LoopType m_LoopType;
         internal int m_LoopsDone;
         internal Ease m_Ease = Ease.OutQuad;
         internal TweenCallback m_OnComplete;

@@ -15,17 +15,11 @@ namespace DG.Tweening
             return t;
         }
 
-        // loops: -1 for ever.
-        public static T SetLoops<T>(this T t, int loops) where T : Tween
+        // loops: -1 for ever. Every loop restarts (the only loop type).
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
         {
             t.m_Loops = loops == 0 ? 1 : loops < 0 ? -1 : loops;
             return t;
-        }
-
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-        {
-            t.m_LoopType = loopType;
-            return t.SetLoops(loops);
         }
 
         // Fires once, when the last loop ends (or when killed with complete).

@@ -14,12 +14,10 @@ public static class AppStore
         return s_Purchased.Contains(productId);
     }
 
-    public static void Purchase(string productId, Action<bool> onDone)
+    // Whether the purchase was paid: never, here.
+    public static bool Purchase(string productId)
     {
-        if (onDone != null)
-        {
-            onDone(false);
-        }
+        return false;
     }
 
     // The only way a product becomes purchased; for tests.
@@ -32,9 +30,10 @@ public static class AppStore
         }
     }
 
-    // Forgets purchases; listeners stay.
+    // Forgets purchases and OnPurchased listeners.
     public static void Reset()
     {
         s_Purchased.Clear();
+        OnPurchased = null;
     }
 }

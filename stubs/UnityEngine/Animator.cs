@@ -6,6 +6,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         // The state last asked for with Play (stand-in only, for the host to read).
         public string CurrentState { get; private set; }
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => CurrentState = stateName;
+        public void Play(string stateName) => CurrentState = stateName;
     }
 }

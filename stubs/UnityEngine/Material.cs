@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Material, a shader and the values set on it.
+// Stand-in for the Unity engine: Material, named after its shader, and the values set on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,17 +6,14 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> m_Values;
-        public Shader shader { get; set; }
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader != null ? shader.name : "";
             m_Values = new Dictionary<string, object>();
         }
         public Material(Material source)
         {
-            shader = source.shader;
             name = source.name;
             m_Values = new Dictionary<string, object>(source.m_Values);
         }
@@ -24,8 +21,8 @@ namespace UnityEngine
 
         T Get<T>(string key, T fallback) => m_Values.TryGetValue(key, out var v) && v is T t ? t : fallback;
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public void SetTexture(string key, Texture value) => m_Values[key] = value;
-        public Texture GetTexture(string key) => Get<Texture>(key, null);
+        void SetTexture(string key, Texture value) => m_Values[key] = value;
+        Texture GetTexture(string key) => Get<Texture>(key, null);
         public void SetFloat(string key, float value) => m_Values[key] = value;
         public void SetTextureScale(string key, Vector2 value) => m_Values[key + "_ST"] = value;
     }

@@ -7,12 +7,11 @@ namespace UnityEngine
         MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
 
         public MainModule main => new MainModule(this);
-        public void Play(bool withChildren = true) => Set(true, withChildren);
-        public void Stop(bool withChildren = true) => Set(false, withChildren);
-        void Set(bool on, bool withChildren)
+        public void Play() => Set(true);
+        public void Stop() => Set(false);
+        void Set(bool on)
         {
-            if (!withChildren) m_Playing = on;
-            else foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = on;
+            foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = on;
         }
 
         // A view of the system's settings; setting through a copy writes to the system.

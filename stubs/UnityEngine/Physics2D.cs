@@ -11,6 +11,6 @@ namespace UnityEngine
                 .Where(c => c.Hit(point, layerMask)).OrderBy(c => c.transform.position.z).ToArray();
         // Tests the origin only (callers pass a zero-length ray).
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -1) =>
-            OverlapPointAll(origin, layerMask).Select(c => new RaycastHit2D { collider = c, point = origin }).ToArray();
+            OverlapPointAll(origin, layerMask).Select(c => new RaycastHit2D { collider = c }).ToArray();
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Kept in memory only.
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();

@@ -1,7 +1,6 @@
-// Stand-in for the Unity engine: Random (seeded, so runs repeat).
+// Stand-in for the Unity engine: Random (seeded the same at start and on StandIn.Reset, so runs repeat).
 namespace UnityEngine
 {
-    // Seeded the same at start and on StandIn.Reset, so runs repeat.
     public static class Random
     {
         static System.Random s_Random = new System.Random(0);

@@ -78,30 +78,28 @@ namespace UnityEngine
         // Forgets everything: objects, coroutines, time, input, resources, PlayerPrefs, scene request.
         public static void Reset()
         {
-            foreach (var g in s_Objects) Forget(g);
-            s_Objects.Clear();
-            s_Behaviours.Clear();
-            s_Starts.Clear();
-            foreach (var c in s_Coroutines) c.Stop();
-            s_Coroutines.Clear();
-            s_Doomed.Clear();
-            s_Resources.Clear();
+            Clear();
             s_Time = 0;
             Time.frameCount = 0;
             Time.deltaTime = 0;
             Input.Clear();
             PlayerPrefs.DeleteAll();
-            LastSceneRequested = null;
             SetScreen(1136, 768);
             Application.s_StreamingAssets = null;
             Random.InitState(0);
         }
 
-        // Destroys every object (OnDisable/OnDestroy run) and forgets resources and coroutines.
+        // Destroys every object (OnDisable/OnDestroy run) and forgets resources, coroutines and the scene request.
         public static void UnloadScene()
         {
             for (int pass = 0; pass < 10 && s_Objects.Any(g => g); pass++)
                 foreach (var g in s_Objects.ToArray()) if (g && g.m_Transform.m_Parent == null) DestroyNow(g);
+            Clear();
+        }
+
+        // What Reset and UnloadScene both forget: objects, coroutines, pending destruction, resources, scene request.
+        static void Clear()
+        {
             foreach (var g in s_Objects) Forget(g);
             s_Objects.Clear();
             s_Behaviours.Clear();
@@ -110,6 +108,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Doomed.Clear();
             s_Resources.Clear();
+            LastSceneRequested = null;
         }
 
         static void Forget(GameObject g)

@@ -48,14 +48,14 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p)
+        bool IsChildOf(Transform p)
         {
             p = p?.m_GameObject.m_Transform ?? p;
             for (var t = this; t != null; t = t.m_Parent) if (ReferenceEquals(t, p)) return true;
             return false;
         }
 
-        public void SetSiblingIndex(int index)
+        void SetSiblingIndex(int index)
         {
             if (m_Parent == null) return;
             var list = m_Parent.m_Children;

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: SceneManager (UnityEngine.SceneManagement), which hands load requests to the host.
 namespace UnityEngine.SceneManagement
 {
-    // A load request is handed to the host.
     public static class SceneManager
     {
         public static void LoadScene(string sceneName)
