@@ -72,6 +72,22 @@ public static class SceneKit
         return go.AddComponent<SpriteRenderer>();
     }
 
+    // Marks an icon as full-version content: locked, with its "Lock" badge, until the purchase.
+    public static void Locked(Transform icon)
+    {
+        icon.GetComponent<BaseTool>().iapShopType = IapPopUp.IapShopType.Full_Level;
+        Ui(icon, "Lock");
+    }
+
+    // The store popup that a locked icon opens: a buy button and a close button.
+    public static void Store()
+    {
+        Transform store = Prefab("IapPopUp");
+        store.gameObject.AddComponent<IapPopUp>();
+        Ui(store, "BtnBuy", 0, -150).gameObject.AddComponent<ToolIconButton>().onClick.AddListener(go => go.GetComponentInParent<IapPopUp>().Buy());
+        Ui(store, "BtnClose", 300, 250).gameObject.AddComponent<ToolIconButton>().onClick.AddListener(go => go.GetComponentInParent<BasePopUp>().Close());
+    }
+
     // A prefab asset registered as the resource resourceName (named after its last part); build its
     // hierarchy under the returned transform. It never wakes; Instantiate gives live copies.
     public static Transform Prefab(string resourceName)

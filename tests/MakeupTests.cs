@@ -10,7 +10,7 @@ public class MakeupTests
     static readonly string[] Hair = { "drag Tool1 HairZone 7" };
     static readonly string[] Eyeshadow = { "drag Eyeshadow EyeZone", "click BtnClose", "wait 1" };
     static readonly string[] Eyelash = { "drag Eyelash EyelashZone", "click Eyelash_2", "click BtnCloseBar", "wait 2" };
-    static readonly string[] Lipstick = { "drag Lipstick MouthZone", "click Mouth_3", "click BtnCloseBar", "wait 2" };
+    static readonly string[] Lipstick = { "drag Lipstick MouthZone", "click Mouth_2", "click BtnCloseBar", "wait 2" };
     static readonly string[] Blusher = { "drag BlusherBox FaceZone", "click Blusher_2", "click BtnCloseBar", "drag Tool6 Blusher", "wait 6" };
     static readonly string[] Hairpin = { "drag Tool5 HairpinZone", "wait 1" };
     static readonly string[] Bag = { "drag Bag BagZone", "click BtnClose", "wait 1" };
@@ -87,7 +87,7 @@ public class MakeupTests
     public void MouthColourIconChangesTheMouthAndClosingSetsStep3()
     {
         Play(Lipstick);
-        Assert.Equal("Level_Makeup/Color_Mouth/3.png", SpriteName(Page.viewController.m_Mouth));
+        Assert.Equal("Level_Makeup/Color_Mouth/2.png", SpriteName(Page.viewController.m_Mouth));
         Assert.True(Page.STEP_3);
         Assert.False(Page.STEP_2);
     }

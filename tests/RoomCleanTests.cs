@@ -112,6 +112,19 @@ public class RoomCleanTests : IDisposable
     }
 
     [Fact]
+    public void LockedCoverOpensTheStoreAndStaysLockedWhenTheStoreAnswersUnpaid()
+    {
+        AppStore.Reset();
+        PlayUntil("Chair");
+        m_Host.RunAll("drag Tool4 ChairTT\nwait 2\nclick TT_10\nclick IapPopUp/BtnBuy\nwait 0.5");
+        Assert.Contains("popup opened: IapPopUp", m_Output.ToString());
+        Assert.Null(Find("Cover").GetComponent<SpriteRenderer>().sprite);
+        Assert.True(Find("TT_10/Lock").activeSelf);
+        m_Host.RunAll("click IapPopUp/BtnClose\nwait 0.5");
+        Assert.Contains("popup closed: IapPopUp", m_Output.ToString());
+    }
+
+    [Fact]
     public void TablewarePartsPlacedChangeTheTablewareAndSetStep5()
     {
         PlayUntil("Tableware");

@@ -11,7 +11,7 @@ public class SpaTests
     const string Hairband = "drag Tool1 Hair", Eyes = "drag Dropper EyeL\ndrag Dropper EyeR\nwait 1";
     const string Water = "drag TowelWater Water1 4\ndrag TowelWater Water2 4";
     const string Blusher = "drag Puff Cheek1\ndrag Puff Cheek2\nwait 4";
-    const string Notebook = "drag NotebookTool NotebookSpot\nwait 1\nclick Sticker1\nclick TabPhoto\nclick Photo2\nclick BtnClose\nwait 5";
+    const string Notebook = "drag NotebookTool NotebookSpot\nwait 1\nclick Sticker1\nclick TabPhoto\nclick Photo1\nclick BtnClose\nwait 5";
 
     readonly StringWriter m_Out = new StringWriter();
     readonly Host m_Host;

@@ -110,7 +110,7 @@ public static class MakeupScene
         tool("Tool5", -100, zone("HairpinZone", 0.8f, 2.4f, 0), view.OnTool5Hover);
         tool("Bag", -180, zone("BagZone", 1.2f, -1.5f, 0), view.OnHoverBagZone);
 
-        // The second bar's icon groups and its close button.
+        // The second bar's icon groups (the third icon of each is full-version content) and its close button.
         Func<string, RectTransform> icons = name => SceneKit.Ui(ui.transform, name);
         ui.eyelashIcons = icons("EyelashIcons");
         ui.colorMouthIcons = icons("ColorMouthIcons");
@@ -130,9 +130,14 @@ public static class MakeupScene
                 view.ShowBlusherTips();
             });
         }
+        foreach (RectTransform bar in new[] { ui.eyelashIcons, ui.colorMouthIcons, ui.blusherIcons })
+        {
+            SceneKit.Locked(bar.GetChild(2));
+        }
         SceneKit.Add<ToolIconButton>(SceneKit.Ui(ui.secondBar, "BtnCloseBar", 0, -300).gameObject).onClick.AddListener(g => ui.HideSecondBar(true));
 
         // Popups. Their close buttons find the open copy from the button clicked.
+        SceneKit.Store();
         Transform eye = SceneKit.Prefab("MakeupEyePopup");
         MakeupEyePopupController eyePopup = SceneKit.Add<MakeupEyePopupController>(eye.gameObject);
         eyePopup.eyeshadowPaint = SceneKit.Add<RenderTexturePainter>(SceneKit.Path(eye, "EyeshadowPaint"));

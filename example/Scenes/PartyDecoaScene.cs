@@ -162,6 +162,7 @@ public static class PartyDecoaScene
             int n = i;
             icon(ui.m_BlanketIcons, "Blanket_" + n, 0, 240 - 120 * n).onClick.AddListener(go => view.ChangeBlanket(n));
         }
+        Locked(ui.m_BlanketIcons.Find("Blanket_3"));
         ui.lightColorIcons = Ui(canvas, "LightColorIcons");
 
         // One skip button outside both views: the play view is off while the ending plays.
@@ -171,6 +172,8 @@ public static class PartyDecoaScene
         Add<ToolIconButton>(skip.gameObject).onClick.AddListener(go => view.OnClickSkip());
         ui.m_WhiteMask = img(canvas, "WhiteMask", 0, 0);
         ui.m_WhiteMask.gameObject.SetActive(false);
+
+        Store();
 
         // String lights: five parts fly to BottomPart, each is dragged onto its outline in TopPartPoints.
         Transform lp = Prefab("DecoaLightPopup");
@@ -201,6 +204,7 @@ public static class PartyDecoaScene
         {
             icon(basket.flowerIcons, "Flower_" + i, 80 * i - 400, 0).onClick.AddListener(basket.ChangeFlower);
         }
+        Locked(basket.flowerIcons.Find("Flower_9"));
         icon(bc, "BtnClose", 400, 250).onClick.AddListener(go => go.GetComponentInParent<BasePopUp>().Close());
 
         Transform sp = Prefab("StarGamePopup");

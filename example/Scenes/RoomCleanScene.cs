@@ -127,6 +127,7 @@ public static class RoomCleanScene
         {
             Add<ToolIconButton>(Img(ui.m_TTIcons, "TT_" + i, 0, 605 - 110 * i).gameObject).onClick.AddListener(view.ChangeTT);
         }
+        Locked(ui.m_TTIcons.Find("TT_10"));
         ui.m_WhiteMask = Img(ui.transform, "WhiteMask", 0, 0);
         ui.m_WhiteMask.gameObject.SetActive(false);
 
@@ -148,6 +149,7 @@ public static class RoomCleanScene
         page.storyController = story;
 
         // Popups.
+        Store();
         Transform board = Prefab("StoryBoardPopup");
         Add<StoryBoardPopup>(board.gameObject);
         Img(board, "Picture", 0, 0);
@@ -184,6 +186,7 @@ public static class RoomCleanScene
                 tool.onHover.AddListener(popup.OnPartHover);
             }
         }
+        Locked(popup.styles.Find("Style4"));
         Image hand = Img(box, "HandTip", 0, 0);
         hand.gameObject.SetActive(false);
         popup.handTip = hand.rectTransform;

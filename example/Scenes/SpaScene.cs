@@ -131,6 +131,7 @@ public static class SpaScene
 
     static void BuildPopups()
     {
+        Store();
         Transform p = Prefab("StoryBoardPopup");
         p.gameObject.AddComponent<StoryBoardPopup>();
         Img(p, "Picture", 0, 0);
@@ -221,6 +222,7 @@ public static class SpaScene
 
     static int Index(GameObject icon) => icon.name[icon.name.Length - 1] - '0';
 
+    // A bar of two icons; the second is full-version content.
     static RectTransform Icons(Transform popup, string bar, string icon, UnityEngine.Events.UnityAction<GameObject> onClick)
     {
         RectTransform icons = Ui(popup, bar, 2000, 2000);
@@ -229,6 +231,7 @@ public static class SpaScene
         {
             Img(icons, icon + i, 0, 150 - i * 100).gameObject.AddComponent<ToolIconButton>().onClick.AddListener(onClick);
         }
+        Locked(icons.GetChild(1));
         return icons;
     }
 
