@@ -233,7 +233,12 @@ public class Host
         }
         WaitBlock();
         Vector2 at = ScreenAt(go);
-        Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ptr(at)));
+        // Unity's raycaster passes over a Graphic whose raycastTarget is off.
+        Graphic graphic = go.GetComponent<Graphic>();
+        if (!graphic || graphic.raycastTarget)
+        {
+            Send<IPointerClickHandler>(go, h => h.OnPointerClick(Ptr(at)));
+        }
         Frame();
     }
 

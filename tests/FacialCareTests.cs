@@ -82,6 +82,18 @@ public class FacialCareTests
     }
 
     [Fact]
+    public void CreamTipShowsAtTheCreamedSpotOnceAfterItsStroke()
+    {
+        Play("drag Tool4 Cream1");
+        GameObject tip = Find("CreamTips");
+        Assert.True(tip.activeSelf);
+        Assert.Equal(Find("CreamBlob1").transform.position, tip.transform.position);
+        // A stroke that creams nothing hides the tip and does not show it again.
+        m_Host.Run("drag Tool4 Bean1");
+        Assert.False(tip.activeSelf);
+    }
+
+    [Fact]
     public void PeelOffMaskSetsStep4AndBringsTheBarBack()
     {
         Play("click BtnMask", "wait 1.5");
@@ -98,7 +110,11 @@ public class FacialCareTests
     {
         Play("drag Tool5 LashLine", "wait 1", "click Eyelash_3", "wait 1");
         Assert.Equal("Level_Makeup/eyeshadowpopup/eyelash/eyelash_3.png", Find("LashPicture").GetComponent<SpriteRenderer>().sprite.name);
-        m_Host.RunAll("drag EyelashTool Lash4 1\ndrag EyelashTool Lash3 1\ndrag EyelashTool Lash2 1\ndrag EyelashTool Lash1 1\nwait 1");
+        GameObject handTip = Find("Container/HandTip");
+        Assert.True(handTip.activeSelf);
+        m_Host.RunAll("drag EyelashTool Lash4 1");
+        Assert.False(handTip.activeSelf);
+        m_Host.RunAll("drag EyelashTool Lash3 1\ndrag EyelashTool Lash2 1\ndrag EyelashTool Lash1 1\nwait 1");
         Assert.True(Page.STEP_5);
         Assert.True(Find("Eyelash").activeSelf);
         Assert.Contains("popup closed: MakeEyelashPopup", m_Output.ToString());

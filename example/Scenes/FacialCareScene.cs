@@ -48,6 +48,7 @@ public static class FacialCareScene
         view.m_Eyelash = SceneKit.Sprite(bella, "Eyelash", -0.5f, 1).transform;
         view.m_Eyelash.gameObject.SetActive(false);
         view.m_CreamTips = SceneKit.Path(view.transform, "CreamTips").transform;
+        SceneKit.Add<Animator>(view.m_CreamTips.gameObject);
         view.m_CreamTips.gameObject.SetActive(false);
 
         Collider2D[] beans = new Collider2D[3];
@@ -148,6 +149,7 @@ public static class FacialCareScene
 
         CollisionTriggerTool cream = Trigger(Tool("Tool4", -50), creams);
         cream.onStartDrag.AddListener(t => view.OnTool4StartDrag());
+        cream.onEndDrag.AddListener(t => view.ShowCreamTips());
         cream.onHover.AddListener(view.OnTool4Hover);
         cream.onHover.AddListener(t => view.Tool4CheckComplete());
 
@@ -199,6 +201,8 @@ public static class FacialCareScene
         SceneKit.Add<UGUIDrag>(lashTool.gameObject);
         SceneKit.Add<CollisionTriggerTool>(lashTool.gameObject).colliders = slots;
         lashTool.GetComponent<CollisionTriggerTool>().onHover.AddListener(lashPopup.OnToolHover);
+        // The drag lifts the tool out of the popup; its popup is found from the tool's own parent.
+        lashTool.GetComponent<CollisionTriggerTool>().onStartDrag.AddListener(t => t.drager.prevParent.gameObject.GetComponentInParent<MakeEyelashPopup>().OnToolStartDrag());
         lashPopup.handTip = SceneKit.Ui(lashPrefab, "Container/HandTip");
         SceneKit.Add<Image>(lashPopup.handTip.gameObject);
         lashPopup.handTip.gameObject.SetActive(false);

@@ -180,7 +180,7 @@ public static class PartyDecoaScene
         DecoaLightPopup light = Add<DecoaLightPopup>(lp.gameObject);
         Transform lc = Ui(lp, "Container"), game = Ui(lc, "GameRoot");
         img(game, "Top", 0, 150).gameObject.SetActive(false);
-        img(game, "FlashTips", 0, 150);
+        img(game, "FlashTips", 0, 150).color = new Color(1, 1, 1, 0);
         for (int i = 1; i <= 5; i++)
         {
             Ui(game, "BottomPart/Part" + i, 100 * i - 300, -200);
@@ -190,11 +190,15 @@ public static class PartyDecoaScene
             partTool.drager = Add<UGUIDrag>(part);
             partTool.colliders = new Collider2D[] { outline };
             partTool.onHover.AddListener(light.OnPartHover);
+            // The drag lifts the part out of the popup; its popup is found from the part's own parent.
+            partTool.onStartDrag.AddListener(t => t.drager.prevParent.gameObject.GetComponentInParent<DecoaLightPopup>().ShowFlashTips());
+            partTool.onEndDrag.AddListener(t => t.drager.prevParent.gameObject.GetComponentInParent<DecoaLightPopup>().HideFlashTips());
         }
         game.gameObject.SetActive(false);
         light.handTip = Ui(lc, "HandTip");
         light.handTip.gameObject.SetActive(false);
         light.m_Progress = Add<Text>(Ui(lc, "Progress", 0, 300).gameObject);
+        icon(lc, "BtnClose", 400, 250).onClick.AddListener(go => go.GetComponentInParent<DecoaLightPopup>().ClosePopup());
 
         Transform bp = Prefab("BasketPopup");
         BasketPopup basket = Add<BasketPopup>(bp.gameObject);
@@ -222,6 +226,7 @@ public static class PartyDecoaScene
         {
             t.gameObject.SetActive(false);
         }
+        icon(sg.parent, "BtnClose", 400, 300).onClick.AddListener(go => go.GetComponentInParent<StarGamePopup>().ClosePopup());
 
         // The star to trace: five points, each linked to the two across from it.
         Transform path = Prefab("StarPath");

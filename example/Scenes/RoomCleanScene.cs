@@ -187,6 +187,7 @@ public static class RoomCleanScene
             }
         }
         Locked(popup.styles.Find("Style4"));
+        Add<ToolIconButton>(Img(box, "BtnClose", 500, 300).gameObject).onClick.AddListener(go => go.GetComponentInParent<TablewarePopup>().ClosePopup());
         Image hand = Img(box, "HandTip", 0, 0);
         hand.gameObject.SetActive(false);
         popup.handTip = hand.rectTransform;

@@ -180,7 +180,9 @@ public static class SpaScene
         SchoolBagPopup bag = p.gameObject.AddComponent<SchoolBagPopup>();
         dir = Art + "SchoolBagPopup/";
         bag.m_Bg = Img(p, "Bg", 0, 0);
-        bag.m_BagOpen = Ui(p, "BagOpen", 200, -50);
+        bag.m_BagOpen = Img(p, "BagOpen", 200, -50).transform;
+        bag.m_BagOpen.gameObject.AddComponent<ToolIconButton>().onClick.AddListener(go => go.GetComponentInParent<SchoolBagPopup>().ShakeBag());
+        Img(p, "BtnClose", 450, 300).gameObject.AddComponent<ToolIconButton>().onClick.AddListener(go => go.GetComponentInParent<SchoolBagPopup>().ClosePopup());
         bag.m_BagClose = Img(p, "BagClose", 200, -50).transform;
         bag.m_TargetPoints = Path(p, "TargetPoints").transform;
         bag.m_Parts = Path(p, "Parts").transform;
