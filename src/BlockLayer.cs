@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -27,23 +26,9 @@ public class BlockLayer : MonoBehaviour
 
     public static void Remove(float delay = 0)
     {
-        if (!s_Layer)
-        {
-            return;
-        }
-        if (delay > 0)
-        {
-            s_Layer.StartCoroutine(s_Layer.RemoveLater(delay));
-        }
-        else if (s_Layer.m_Count > 0)
+        if (s_Layer && s_Layer.m_Count > 0)
         {
             s_Layer.m_Count--;
         }
-    }
-
-    private IEnumerator RemoveLater(float delay)
-    {
-        yield return new WaitForSeconds(delay);
-        Remove();
     }
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Close-up of one eye: the player paints the eyeshadow, picks a sticker and places the diamonds
-/// under eyeContainer's "Diamods". Closing copies the look onto both eyes of the page.
+/// Close-up of one eye: it holds the look (the eyeshadow painter, the sticker, the diamonds under
+/// eyeContainer's "Diamods") and, on close, copies it onto both eyes of the page.
 /// </summary>
 public class MakeupEyePopupController : BasePopUp
 {

@@ -17,16 +17,10 @@ public class SpriteCollisionTriggerTool : BaseTool
 
     public UnityEvent<SpriteCollisionTriggerTool> onHover = new UnityEvent<SpriteCollisionTriggerTool>();
 
-    public UnityEvent<SpriteCollisionTriggerTool> onStartDrag = new UnityEvent<SpriteCollisionTriggerTool>();
-
-    // Raised on release, before the drag goes back.
-    public UnityEvent<SpriteCollisionTriggerTool> onEndDrag = new UnityEvent<SpriteCollisionTriggerTool>();
-
     void Awake()
     {
         if (!m_drag)
             m_drag = GetComponent<SpriteDrag>();
-        m_drag.OnBeginDragAction += OnDragBegin;
         m_drag.OnEndDragAction += OnDragEnd;
     }
 
@@ -34,23 +28,14 @@ public class SpriteCollisionTriggerTool : BaseTool
     {
         if (m_drag)
         {
-            m_drag.OnBeginDragAction -= OnDragBegin;
             m_drag.OnEndDragAction -= OnDragEnd;
         }
     }
 
-    void OnDragBegin(SpriteDrag drag)
-    {
-        if (isActiveAndEnabled)
-            onStartDrag.Invoke(this);
-    }
-
     void OnDragEnd(SpriteDrag drag)
     {
-        if (!isActiveAndEnabled)
-            return;
-        onEndDrag.Invoke(this);
-        m_drag.BackPosition();
+        if (isActiveAndEnabled)
+            m_drag.BackPosition();
     }
 
     void Update()

@@ -1,13 +1,27 @@
+using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 // The FacialCare level played through the example's scene and commands, one job a test.
-public class FacialCareTests
+public class FacialCareTests : IDisposable
 {
     readonly StringWriter m_Output = new StringWriter();
+    readonly TextWriter m_Console = Console.Out;
     Host m_Host;
+
+    public FacialCareTests()
+    {
+        Console.SetOut(m_Output);
+    }
+
+    // Puts the console back; a game exception that the engine logged fails the test.
+    public void Dispose()
+    {
+        Console.SetOut(m_Console);
+        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Output.ToString());
+    }
 
     static FacialCarePageManager Page => FacialCarePageManager.Instance;
 

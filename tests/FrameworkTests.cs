@@ -125,11 +125,7 @@ public class FrameworkTests
         BlockLayer.Remove();
         Assert.Equal(1, BlockLayer.Count);
 
-        BlockLayer.Remove(1f);
-        Frames(0.5f);
-        Assert.Equal(1, BlockLayer.Count);
-        Frames(0.6f);
-        Assert.Equal(0, BlockLayer.Count);
+        BlockLayer.Remove();
         BlockLayer.Remove();
         Assert.Equal(0, BlockLayer.Count);
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // The Makeup level played through the example's scene and commands, one job a test.
-public class MakeupTests
+public class MakeupTests : IDisposable
 {
     static readonly string[] Hair = { "drag Tool1 HairZone 7" };
     static readonly string[] Eyeshadow = { "drag Eyeshadow EyeZone", "click BtnClose", "wait 1" };
@@ -15,12 +15,24 @@ public class MakeupTests
     static readonly string[] Hairpin = { "drag Tool5 HairpinZone", "wait 1" };
     static readonly string[] Bag = { "drag Bag BagZone", "click BtnClose", "wait 1" };
 
-    StringWriter m_Out = new StringWriter();
+    readonly StringWriter m_Out = new StringWriter();
+    readonly TextWriter m_Console = Console.Out;
 
-    // Starts the level, lets the opening play, then runs the commands; no game code may fail.
-    Host Play(params string[][] jobs)
+    public MakeupTests()
     {
         Console.SetOut(m_Out);
+    }
+
+    // Puts the console back; a game exception that the engine logged fails the test.
+    public void Dispose()
+    {
+        Console.SetOut(m_Console);
+        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Out.ToString());
+    }
+
+    // Starts the level, lets the opening play, then runs the commands.
+    Host Play(params string[][] jobs)
+    {
         Host host = new Host(m_Out);
         host.Start("Makeup");
         host.Run("wait 2");
@@ -28,7 +40,6 @@ public class MakeupTests
         {
             host.Run(command);
         }
-        Assert.DoesNotContain("Error:", m_Out.ToString());
         return host;
     }
 

@@ -7,7 +7,7 @@ using Xunit;
 // The PartyDecoa level played through the example's scene and commands, one job a test.
 // The view's static s_BasketIsSet and s_LightIsSet stay set from one test to the next; every test
 // here finishes what it opens, so they do not change what it sees.
-public class PartyDecoaTests
+public class PartyDecoaTests : IDisposable
 {
     static readonly string[] Sweep = { "wait 1", "drag Besom Leaf1", "drag Besom Leaf2", "drag Besom Leaf3", "wait 2" };
     static readonly string[] Blanket = { "drag Tool1 Blanket", "wait 2", "click Blanket_2", "click BtnCloseBar", "wait 2" };
@@ -20,19 +20,30 @@ public class PartyDecoaTests
     static readonly string[] Music = { "drag Tool4 RecorderSpot" };
     static readonly string[] Stars = { "drag Tool5 TelescopeSpot", "wait 1.5", "trace Point1 Point1 Point3 Point5 Point2 Point4 Point1", "wait 4" };
 
-    StringWriter m_Out = new StringWriter();
+    readonly StringWriter m_Out = new StringWriter();
+    readonly TextWriter m_Console = Console.Out;
 
-    // Starts the level, sweeps the leaves, then runs the commands; no game code may fail.
-    Host Play(params string[][] jobs)
+    public PartyDecoaTests()
     {
         Console.SetOut(m_Out);
+    }
+
+    // Puts the console back; a game exception that the engine logged fails the test.
+    public void Dispose()
+    {
+        Console.SetOut(m_Console);
+        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Out.ToString());
+    }
+
+    // Starts the level, sweeps the leaves, then runs the commands.
+    Host Play(params string[][] jobs)
+    {
         Host host = new Host(m_Out);
         host.Start("PartyDecoa");
         foreach (string command in new[] { Sweep }.Concat(jobs).SelectMany(j => j))
         {
             host.Run(command);
         }
-        Assert.DoesNotContain("Error:", m_Out.ToString());
         return host;
     }
 

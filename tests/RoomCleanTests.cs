@@ -14,16 +14,22 @@ public class RoomCleanTests : IDisposable
 
     static RoomCleanManager Page => RoomCleanManager.Instance;
 
+    public RoomCleanTests()
+    {
+        Console.SetOut(m_Output);
+    }
+
+    // Puts the console back; a game exception that the engine logged fails the test.
     public void Dispose()
     {
         Console.SetOut(m_Console);
+        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Output.ToString());
     }
 
     // Starts the level and plays example/RoomClean.txt up to the comment that starts with "# " + job
     // (to its end without a job).
     void PlayUntil(string job = null, [CallerFilePath] string here = "")
     {
-        Console.SetOut(m_Output);
         m_Host = new Host(m_Output);
         m_Host.Start("RoomClean");
         string file = Path.Combine(Path.GetDirectoryName(here), "..", "example", "RoomClean.txt");

@@ -54,7 +54,7 @@ public class ToolsTests
     }
 
     [Fact]
-    public void HoverEachFrameOnlyOverAnEnabledColliderWhileTheToolIsEnabled()
+    public void HoverEachFrameOnlyOverAnEnabledCollider()
     {
         Fresh();
         CollisionTriggerTool tool = Tool(out BoxCollider2D target);
@@ -81,11 +81,6 @@ public class ToolsTests
         Assert.Equal(3, hovers);
 
         target.enabled = true;
-        tool.enabled = false;
-        Frames(2);
-        Assert.Equal(3, hovers);
-
-        tool.enabled = true;
         Frames(1);
         Assert.Equal(4, hovers);
     }

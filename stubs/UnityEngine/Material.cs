@@ -17,7 +17,6 @@ namespace UnityEngine
             name = source.name;
             m_Values = new Dictionary<string, object>(source.m_Values);
         }
-        internal override Object Copy() => new Material(this);
 
         T Get<T>(string key, T fallback) => m_Values.TryGetValue(key, out var v) && v is T t ? t : fallback;
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }

@@ -50,19 +50,10 @@ namespace UnityEngine
             return o;
         }
 
-        // Copies an asset such as a material or texture.
-        internal virtual Object Copy() => Shallow();
-
         static T Clone<T>(T original, Transform parent) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object copy = original.Copy();
-                copy.name = original.name + "(Clone)";
-                return (T)copy;
-            }
+            GameObject src = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject go = CloneTree(src, map);
             go.name = src.name + "(Clone)";

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: TextureWrapMode, how a texture repeats.
 namespace UnityEngine
 {
-    public enum TextureWrapMode { Repeat, Clamp }
+    public enum TextureWrapMode { Clamp }
 }
