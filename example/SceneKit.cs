@@ -79,6 +79,13 @@ public static class SceneKit
         Ui(icon, "Lock");
     }
 
+    // The open popup a popup's tool belongs to: the drag lifts the tool out of the popup, so it is
+    // found from the parent the tool goes back to.
+    public static T PopupOf<T>(CollisionTriggerTool tool) where T : BasePopUp
+    {
+        return tool.drager.prevParent.gameObject.GetComponentInParent<T>();
+    }
+
     // The store popup that a locked icon opens: a buy button and a close button.
     public static void Store()
     {

@@ -201,8 +201,7 @@ public static class FacialCareScene
         SceneKit.Add<UGUIDrag>(lashTool.gameObject);
         SceneKit.Add<CollisionTriggerTool>(lashTool.gameObject).colliders = slots;
         lashTool.GetComponent<CollisionTriggerTool>().onHover.AddListener(lashPopup.OnToolHover);
-        // The drag lifts the tool out of the popup; its popup is found from the tool's own parent.
-        lashTool.GetComponent<CollisionTriggerTool>().onStartDrag.AddListener(t => t.drager.prevParent.gameObject.GetComponentInParent<MakeEyelashPopup>().OnToolStartDrag());
+        lashTool.GetComponent<CollisionTriggerTool>().onStartDrag.AddListener(t => SceneKit.PopupOf<MakeEyelashPopup>(t).OnToolStartDrag());
         lashPopup.handTip = SceneKit.Ui(lashPrefab, "Container/HandTip");
         SceneKit.Add<Image>(lashPopup.handTip.gameObject);
         lashPopup.handTip.gameObject.SetActive(false);

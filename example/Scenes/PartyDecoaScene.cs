@@ -190,9 +190,8 @@ public static class PartyDecoaScene
             partTool.drager = Add<UGUIDrag>(part);
             partTool.colliders = new Collider2D[] { outline };
             partTool.onHover.AddListener(light.OnPartHover);
-            // The drag lifts the part out of the popup; its popup is found from the part's own parent.
-            partTool.onStartDrag.AddListener(t => t.drager.prevParent.gameObject.GetComponentInParent<DecoaLightPopup>().ShowFlashTips());
-            partTool.onEndDrag.AddListener(t => t.drager.prevParent.gameObject.GetComponentInParent<DecoaLightPopup>().HideFlashTips());
+            partTool.onStartDrag.AddListener(t => PopupOf<DecoaLightPopup>(t).ShowFlashTips());
+            partTool.onEndDrag.AddListener(t => PopupOf<DecoaLightPopup>(t).HideFlashTips());
         }
         game.gameObject.SetActive(false);
         light.handTip = Ui(lc, "HandTip");
