@@ -1,34 +1,19 @@
-using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
 // The FacialCare level played through the example's scene and commands, one job a test.
-public class FacialCareTests : IDisposable
+public class FacialCareTests : LevelTests
 {
-    readonly StringWriter m_Output = new StringWriter();
-    readonly TextWriter m_Console = Console.Out;
     Host m_Host;
-
-    public FacialCareTests()
-    {
-        Console.SetOut(m_Output);
-    }
-
-    // Puts the console back; a game exception that the engine logged fails the test.
-    public void Dispose()
-    {
-        Console.SetOut(m_Console);
-        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Output.ToString());
-    }
 
     static FacialCarePageManager Page => FacialCarePageManager.Instance;
 
     // Starts the level, waits for the opening, then runs the commands.
     void Play(params string[] commands)
     {
-        m_Host = new Host(m_Output);
+        m_Host = new Host(m_Out);
         m_Host.Start("FacialCare");
         m_Host.Run("wait 3");
         foreach (string command in commands)
@@ -83,7 +68,7 @@ public class FacialCareTests : IDisposable
         m_Host.RunAll("drag Tool3 Bean3\nclick Bean\nwait 1.5");
         Assert.True(Page.STEP_3);
         Assert.Equal(3, Page.viewController.m_PressedBeanCount);
-        Assert.Contains("popup closed: BeanPopup", m_Output.ToString());
+        Assert.Contains("popup closed: BeanPopup", m_Out.ToString());
     }
 
     [Fact]
@@ -131,16 +116,16 @@ public class FacialCareTests : IDisposable
         m_Host.RunAll("drag EyelashTool Lash3 1\ndrag EyelashTool Lash2 1\ndrag EyelashTool Lash1 1\nwait 1");
         Assert.True(Page.STEP_5);
         Assert.True(Find("Eyelash").activeSelf);
-        Assert.Contains("popup closed: MakeEyelashPopup", m_Output.ToString());
+        Assert.Contains("popup closed: MakeEyelashPopup", m_Out.ToString());
     }
 
     [Fact]
     public void AllFiveStepsEndTheLevelOnTheMap()
     {
-        m_Host = new Host(m_Output);
+        m_Host = new Host(m_Out);
         m_Host.Start("FacialCare");
         m_Host.RunAll(CommandFile());
-        Assert.Contains("popup opened: PresentPopup", m_Output.ToString());
+        Assert.Contains("popup opened: PresentPopup", m_Out.ToString());
         Assert.Equal(4, UnlockManager.instance.GetUnlockMapLevel());
         Assert.Equal("MapPage", StandIn.LastSceneRequested);
     }
@@ -148,14 +133,14 @@ public class FacialCareTests : IDisposable
     [Fact]
     public void FacialCareCompletedAfterMakeupKeepsTheMapLevel()
     {
-        m_Host = new Host(m_Output);
+        m_Host = new Host(m_Out);
         m_Host.Start("Makeup");
         m_Host.RunAll(CommandFile("Makeup"));
         Assert.Equal(5, UnlockManager.instance.GetUnlockMapLevel());
         m_Host.Run("level FacialCare");
         m_Host.RunAll(CommandFile());
         Assert.True(Page.STEP_5);
-        Assert.Equal(2, m_Output.ToString().Split("popup opened: PresentPopup").Length - 1);
+        Assert.Equal(2, m_Out.ToString().Split("popup opened: PresentPopup").Length - 1);
         Assert.Equal(5, UnlockManager.instance.GetUnlockMapLevel());
     }
 }

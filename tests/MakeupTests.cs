@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 // The Makeup level played through the example's scene and commands, one job a test.
-public class MakeupTests : IDisposable
+public class MakeupTests : LevelTests
 {
     static readonly string[] Hair = { "drag Tool1 HairZone 7" };
     static readonly string[] Eyeshadow = { "drag Eyeshadow EyeZone", "click BtnClose", "wait 1" };
@@ -14,21 +14,6 @@ public class MakeupTests : IDisposable
     static readonly string[] Blusher = { "drag BlusherBox FaceZone", "click Blusher_2", "click BtnCloseBar", "drag Tool6 Blusher", "wait 6" };
     static readonly string[] Hairpin = { "drag Tool5 HairpinZone", "wait 1" };
     static readonly string[] Bag = { "drag Bag BagZone", "click BtnClose", "wait 1" };
-
-    readonly StringWriter m_Out = new StringWriter();
-    readonly TextWriter m_Console = Console.Out;
-
-    public MakeupTests()
-    {
-        Console.SetOut(m_Out);
-    }
-
-    // Puts the console back; a game exception that the engine logged fails the test.
-    public void Dispose()
-    {
-        Console.SetOut(m_Console);
-        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Out.ToString());
-    }
 
     // Starts the level, lets the opening play, then runs the commands.
     Host Play(params string[][] jobs)

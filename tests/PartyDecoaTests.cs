@@ -7,7 +7,7 @@ using Xunit;
 // The PartyDecoa level played through the example's scene and commands, one job a test.
 // The view's static s_BasketIsSet and s_LightIsSet stay set from one test to the next; every test
 // here finishes what it opens, so they do not change what it sees.
-public class PartyDecoaTests : IDisposable
+public class PartyDecoaTests : LevelTests
 {
     static readonly string[] Sweep = { "wait 1", "drag Besom Leaf1", "drag Besom Leaf2", "drag Besom Leaf3", "wait 2" };
     static readonly string[] Blanket = { "drag Tool1 Blanket", "wait 2", "click Blanket_2", "click BtnCloseBar", "wait 2" };
@@ -19,21 +19,6 @@ public class PartyDecoaTests : IDisposable
     static readonly string[] Basket = { "drag Tool3 BasketSpot", "click Flower_2", "click BtnClose", "wait 1" };
     static readonly string[] Music = { "drag Tool4 RecorderSpot" };
     static readonly string[] Stars = { "drag Tool5 TelescopeSpot", "wait 1.5", "trace Point1 Point1 Point3 Point5 Point2 Point4 Point1", "wait 4" };
-
-    readonly StringWriter m_Out = new StringWriter();
-    readonly TextWriter m_Console = Console.Out;
-
-    public PartyDecoaTests()
-    {
-        Console.SetOut(m_Out);
-    }
-
-    // Puts the console back; a game exception that the engine logged fails the test.
-    public void Dispose()
-    {
-        Console.SetOut(m_Console);
-        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Out.ToString());
-    }
 
     // Starts the level, sweeps the leaves, then runs the commands.
     Host Play(params string[][] jobs)

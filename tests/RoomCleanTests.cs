@@ -6,31 +6,17 @@ using UnityEngine.UI;
 using Xunit;
 
 // The RoomClean level played through the example's scene and its command file, one job a test.
-public class RoomCleanTests : IDisposable
+public class RoomCleanTests : LevelTests
 {
-    readonly StringWriter m_Output = new StringWriter();
-    readonly TextWriter m_Console = Console.Out;
     Host m_Host;
 
     static RoomCleanManager Page => RoomCleanManager.Instance;
-
-    public RoomCleanTests()
-    {
-        Console.SetOut(m_Output);
-    }
-
-    // Puts the console back; a game exception that the engine logged fails the test.
-    public void Dispose()
-    {
-        Console.SetOut(m_Console);
-        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Output.ToString());
-    }
 
     // Starts the level and plays example/RoomClean.txt up to the comment that starts with "# " + job
     // (to its end without a job).
     void PlayUntil(string job = null, [CallerFilePath] string here = "")
     {
-        m_Host = new Host(m_Output);
+        m_Host = new Host(m_Out);
         m_Host.Start("RoomClean");
         string file = Path.Combine(Path.GetDirectoryName(here), "..", "example", "RoomClean.txt");
         foreach (string line in File.ReadAllLines(file))
@@ -49,7 +35,7 @@ public class RoomCleanTests : IDisposable
     public void OpeningPlaysStoryboardAndStoryThenShowsTheFirstBar()
     {
         PlayUntil("Floor");
-        string output = m_Output.ToString();
+        string output = m_Out.ToString();
         Assert.Contains("popup closed: StoryBoardPopup", output);
         Assert.Contains("dialog: RoomClean line 8", output);
         Assert.True(Find("FirstBar").activeInHierarchy);
@@ -60,14 +46,14 @@ public class RoomCleanTests : IDisposable
     [Fact]
     public void SkipStopsTheStoryAndStartsTheGame()
     {
-        m_Host = new Host(m_Output);
+        m_Host = new Host(m_Out);
         m_Host.Start("RoomClean");
         m_Host.RunAll("wait 16\nclick BtnSkip\nwait 2");
         Assert.Null(Find("BtnSkip"));
         Assert.True(Find("FirstBar").activeInHierarchy);
         Assert.False(Page.storyController.gameObject.activeSelf);
         m_Host.Run("wait 30");
-        Assert.DoesNotContain("dialog: RoomClean line 1", m_Output.ToString());
+        Assert.DoesNotContain("dialog: RoomClean line 1", m_Out.ToString());
     }
 
     [Fact]
@@ -123,11 +109,11 @@ public class RoomCleanTests : IDisposable
         AppStore.Reset();
         PlayUntil("Chair");
         m_Host.RunAll("drag Tool4 ChairTT\nwait 2\nclick TT_10\nclick IapPopUp/BtnBuy\nwait 0.5");
-        Assert.Contains("popup opened: IapPopUp", m_Output.ToString());
+        Assert.Contains("popup opened: IapPopUp", m_Out.ToString());
         Assert.Null(Find("Cover").GetComponent<SpriteRenderer>().sprite);
         Assert.True(Find("TT_10/Lock").activeSelf);
         m_Host.RunAll("click IapPopUp/BtnClose\nwait 0.5");
-        Assert.Contains("popup closed: IapPopUp", m_Output.ToString());
+        Assert.Contains("popup closed: IapPopUp", m_Out.ToString());
     }
 
     [Fact]
@@ -146,7 +132,7 @@ public class RoomCleanTests : IDisposable
         }
         m_Host.Run("wait 6");
         Assert.True(Page.STEP_5);
-        Assert.Contains("popup closed: TablewarePopup", m_Output.ToString());
+        Assert.Contains("popup closed: TablewarePopup", m_Out.ToString());
         Assert.Equal("Level_RoomClean/Tableware/2.png", Page.viewController.m_Tableware.Find("Image").GetComponent<SpriteRenderer>().sprite.name);
     }
 
@@ -155,7 +141,7 @@ public class RoomCleanTests : IDisposable
     {
         PlayUntil();
         Assert.Equal(2, UnlockManager.instance.GetUnlockMapLevel());
-        Assert.Contains("popup opened: PresentPopup", m_Output.ToString());
+        Assert.Contains("popup opened: PresentPopup", m_Out.ToString());
         Assert.Equal("MapPage", StandIn.LastSceneRequested);
     }
 }

@@ -6,28 +6,18 @@ using UnityEngine.UI;
 using Xunit;
 
 // The Spa level as a player runs it: the lock, then each job with the level opened by progress.
-public class SpaTests : IDisposable
+public class SpaTests : LevelTests
 {
     const string Hairband = "drag Tool1 Hair", Eyes = "drag Dropper EyeL\ndrag Dropper EyeR\nwait 1";
     const string Water = "drag TowelWater Water1 4\ndrag TowelWater Water2 4";
     const string Blusher = "drag Puff Cheek1\ndrag Puff Cheek2\nwait 4";
     const string Notebook = "drag NotebookTool NotebookSpot\nwait 1\nclick Sticker1\nclick TabPhoto\nclick Photo1\nclick BtnClose\nwait 5";
 
-    readonly StringWriter m_Out = new StringWriter();
-    readonly TextWriter m_Console = Console.Out;
     readonly Host m_Host;
 
     public SpaTests()
     {
-        Console.SetOut(m_Out);
         m_Host = new Host(m_Out);
-    }
-
-    // Puts the console back; a game exception that the engine logged fails the test.
-    public void Dispose()
-    {
-        Console.SetOut(m_Console);
-        Assert.DoesNotMatch(@"Error: \w*Exception: ", m_Out.ToString());
     }
 
     static SpaPageManager Page => SpaPageManager.Instance;
