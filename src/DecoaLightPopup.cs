@@ -15,6 +15,8 @@ public class DecoaLightPopup : BasePopUp
     int m_Count = 0;
 
     int m_LoadCount = 0;
+    // Every sprite loaded for the puzzle, freed with the popup.
+    List<Sprite> m_LoadedSprites = new List<Sprite>();
     bool m_Finish = false;
     public Text m_Progress = null;
     Transform m_SelectedStyleRoot = null;
@@ -96,7 +98,8 @@ public class DecoaLightPopup : BasePopUp
         m_Unbroken = _container.Find("Top");
 
         int _partsCount = 5;
-        m_LoadCount = _partsCount + 1;
+        // The whole image, then two images a part.
+        m_LoadCount = _partsCount * 2 + 1;
         string _path = "Level_Party/decoalight/";
         StartCoroutine(LoadSpriteAndReplace(_path + "unbroken.png", m_Unbroken.GetComponent<Image>(), LoadCallback));
         for (int i = 1; i <= _partsCount; ++i)
@@ -108,6 +111,7 @@ public class DecoaLightPopup : BasePopUp
 
     void LoadCallback(Sprite t)
     {
+        m_LoadedSprites.Add(t);
         m_LoadCount--;
         if (m_LoadCount == 0)
         {
@@ -183,18 +187,13 @@ public class DecoaLightPopup : BasePopUp
 
         GamePageManager.gamePageInstance.ResetSoundRandCount("default");
 
-        // m_Parts is null after completion destroys it. Its root only becomes active once loading
-        // has finished.
-        if (m_Parts && m_Parts.parent.gameObject.activeSelf)
+        // Finished or not, the whole image, the outlines and the parts go with the popup.
+        foreach (var _sprite in m_LoadedSprites)
         {
-            Image[] _images = m_Parts.GetComponentsInChildren<Image>();
-            foreach (var _image in _images)
+            if (_sprite)
             {
-                if (_image.sprite)
-                {
-                    DestroyImmediate(_image.sprite.texture);
-                    DestroyImmediate(_image.sprite);
-                }
+                DestroyImmediate(_sprite.texture);
+                DestroyImmediate(_sprite);
             }
         }
     }

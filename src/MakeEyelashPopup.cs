@@ -20,6 +20,8 @@ public class MakeEyelashPopup : BasePopUp
 
     public RectTransform handTip;
     Sequence m_HandTipQue;
+    // Once hidden by a drag or a close, the hand tip is not shown again.
+    bool m_HandTipHidden = false;
     int m_EyelashCount = 0;
 
     void Awake()
@@ -55,7 +57,8 @@ public class MakeEyelashPopup : BasePopUp
         // The hand tip starts only after the tool has slid in.
         m_EyelashTool.DOAnchorPosX(0, 0.6f).SetEase(Ease.InOutBack).OnComplete(() =>
         {
-            ShowHandTip(new Vector3(8f, -258f, 0), new Vector3(8f, 248f, 0f), 1.2f);
+            if (!m_HandTipHidden)
+                ShowHandTip(new Vector3(8f, -258f, 0), new Vector3(8f, 248f, 0f), 1.2f);
         });
     }
 
@@ -146,6 +149,7 @@ public class MakeEyelashPopup : BasePopUp
 
     public void HideHandTip()
     {
+        m_HandTipHidden = true;
         m_HandTipQue.Kill(false);
         handTip.gameObject.SetActive(false);
     }

@@ -242,7 +242,7 @@ public class NotebookPopup : BasePopUp
 					// Outside any UI-layer collider, x and y scale wobble by up to ±0.1 per frame.
 					// Over one, scale snaps back to 1.
 					float sin = Mathf.Sin (Time.frameCount) * 0.1f;
-					drager.transform.localScale += new Vector3 (sin, sin, 1);
+					drager.transform.localScale += new Vector3 (sin, sin, 0);
 				} else {
 					obj.transform.localScale = Vector3.one;
 				}

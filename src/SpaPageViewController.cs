@@ -319,7 +319,8 @@ public class SpaPageViewController : BaseView {
                 AudioManager.Instance.PlaySoundEffect("UI/magic");
 			}
 		}
-		tool.currentCollider.gameObject.SetActive(false);
+		// The area whose cream played, even if the sponge has moved on to another.
+		cream.parent.gameObject.SetActive(false);
 	}
 	#endregion
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Collections.Generic;
 using DG.Tweening;
 
 /// <summary>
@@ -18,6 +19,8 @@ public class TablewarePopup : BasePopUp
 	int m_Count;
 	int m_StyleIndex;
 	int m_LoadCount;
+	// Every sprite loaded for the parts, freed with the popup.
+	List<Sprite> m_LoadedSprites = new List<Sprite> ();
 	public RectTransform handTip;
 	Transform m_SelectedStyleRoot;
 	protected override void OnStart ()
@@ -104,6 +107,7 @@ public class TablewarePopup : BasePopUp
 
 	void LoadCallback (Sprite t)
 	{
+		m_LoadedSprites.Add (t);
 		m_LoadCount--;
 		// Only the last of the 16 callbacks lifts the block layer and starts Init, so it runs once
 		// per selection.
@@ -177,14 +181,11 @@ public class TablewarePopup : BasePopUp
 	{
 		base.OnDestroy ();
 		GamePageManager.gamePageInstance.ResetSoundRandCount ("default");
-		// m_Parts is destroyed on completion, so part sprites and textures are freed here only if
-		// the popup closes while parts are still shown.
-		if (m_Parts && m_Parts.parent.gameObject.activeSelf) {
-			foreach (var img in m_Parts.GetComponentsInChildren <Image>()) {
-				if (img.sprite) {
-					DestroyImmediate (img.sprite.texture);
-					DestroyImmediate (img.sprite);
-				}
+		// Finished or not, the part sprites and textures go with the popup.
+		foreach (var sprite in m_LoadedSprites) {
+			if (sprite) {
+				DestroyImmediate (sprite.texture);
+				DestroyImmediate (sprite);
 			}
 		}
 	}
