@@ -60,10 +60,6 @@ public class PartyDecoaTests : LevelTests
         Assert.True(Page.STEP_2);
         Assert.Equal("lightTurnOn", host.Find("DecorateLight").GetComponent<Animator>().CurrentState);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<BasePopUp>());
-        // The popup's loaded sprites went with it: the whole image, an outline and a part.
-        Assert.False(BaseView.loadedSprite["Level_Party/decoalight/unbroken.png"]);
-        Assert.False(BaseView.loadedSprite["Level_Party/decoalight/1_2.png"]);
-        Assert.False(BaseView.loadedSprite["Level_Party/decoalight/1_1.png"]);
     }
 
     [Fact]

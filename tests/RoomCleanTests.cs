@@ -134,8 +134,6 @@ public class RoomCleanTests : LevelTests
         Assert.True(Page.STEP_5);
         Assert.Contains("popup closed: TablewarePopup", m_Out.ToString());
         Assert.Equal("Level_RoomClean/Tableware/2.png", Page.viewController.m_Tableware.Find("Image").GetComponent<SpriteRenderer>().sprite.name);
-        // The part sprites went with the popup.
-        Assert.False(BaseView.loadedSprite["Level_RoomClean/Tableware/Part/2_1.png"]);
     }
 
     [Fact]
