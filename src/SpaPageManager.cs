@@ -50,10 +50,10 @@ public class SpaPageManager : GamePageManager
         // original.
         m_CachedLevelEndAnim1Tex = m_LevelEndAnim1Mat.mainTexture;
         // Throws if the texture was not preloaded into loadedTexture2D under this exact key.
-        m_LevelEndAnim1Mat.mainTexture = loadedTexture2D["Level_Spa/LevelEndAnim1.png"] as Texture;
+        m_LevelEndAnim1Mat.mainTexture = loadedTexture2D["Level_Spa/LevelEndAnim1.png"];
 
         m_CachedLevelEndAnim2Tex = m_LevelEndAnim2Mat.mainTexture;
-        m_LevelEndAnim2Mat.mainTexture = loadedTexture2D["Level_Spa/LevelEndAnim2.png"] as Texture;
+        m_LevelEndAnim2Mat.mainTexture = loadedTexture2D["Level_Spa/LevelEndAnim2.png"];
     }
 
     protected override void OnLoadingRemoved()
