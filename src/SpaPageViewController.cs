@@ -331,8 +331,7 @@ public class SpaPageViewController : BaseView {
         tool.HideDraggingTip();
 		tool.SetDragEnable(false);
 		tool.enabled = false;
-		Transform tmpDrag = tool.drager.dragTarget;
-		tmpDrag.DOMove(tool.currentCollider.transform.position, 0.3f).OnComplete(() =>
+		tool.drager.dragTarget.DOMove(tool.currentCollider.transform.position, 0.3f).OnComplete(() =>
 		{
             SpaPageManager.Instance.uiController.ShowSchoolBagPopup(tool.transform);
             tool.drager.BackPosition();
@@ -427,8 +426,7 @@ public class SpaPageViewController : BaseView {
 		tool.SetDragEnable(false);
 		tool.enabled = false;
 		Transform target = tool.drager.dragTarget;
-		Vector3 orginToTriggerOffset = tool.drager.orginToTriggerOffset;
-		target.DOMove(tool.currentCollider.transform.position + orginToTriggerOffset + Vector3.up * 0.5f, 0.3f).OnComplete(
+		target.DOMove(tool.currentCollider.transform.position + tool.drager.orginToTriggerOffset + Vector3.up * 0.5f, 0.3f).OnComplete(
 			() =>
 			{
 				Transform water = Instantiate(waterPrefab);
