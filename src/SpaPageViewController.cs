@@ -588,10 +588,10 @@ public class SpaPageViewController : BaseView {
 		// The handler must unsubscribe before the drag object is deactivated. The sibling "Tool6"
 		// takes its place.
 		drager.OnTweenOverAction -= OnTool5Back;
-		GameObject tool1 = drager.transform.parent.Find("Tool6").gameObject;
-		tool1.SetActive(true);
+		GameObject tool6 = drager.transform.parent.Find("Tool6").gameObject;
+		tool6.SetActive(true);
 		drager.gameObject.SetActive(false);
-		SpaPageManager.Instance.uiController.ShowHandTip(tool1.transform.position, new Vector3(0.68f, 0.89f, 0f), 2f);
+		SpaPageManager.Instance.uiController.ShowHandTip(tool6.transform.position, new Vector3(0.68f, 0.89f, 0f), 2f);
 	}
 
 	public void CheckTool6Complete()
