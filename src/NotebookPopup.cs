@@ -202,23 +202,23 @@ public class NotebookPopup : BasePopUp
 			});
 			GamePageManager.gamePageInstance.PlayRandomSound ("default");
 
-			var sprite = go.transform.Find ("Icon").GetComponent <Image> ();
-			var newobj = new GameObject (sprite.sprite.name);
-			newobj.transform.parent = m_StickersContainer;
+			var icon = go.transform.Find ("Icon").GetComponent <Image> ();
+			var sticker = new GameObject (icon.sprite.name);
+			sticker.transform.parent = m_StickersContainer;
 			// Each new sticker gets a z 0.01 lower than the last: -0.1, -0.11, -0.12… The offset
 			// is never reset.
-			newobj.transform.localPosition = new Vector3 (0, 0.6f, m_DiamodZOffset);
-			newobj.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, 14));
+			sticker.transform.localPosition = new Vector3 (0, 0.6f, m_DiamodZOffset);
+			sticker.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, 14));
 			m_DiamodZOffset -= 0.01f;
-			newobj.transform.localScale = Vector3.one;
-			var spriteR = newobj.AddComponent<SpriteRenderer> ();
+			sticker.transform.localScale = Vector3.one;
+			var spriteR = sticker.AddComponent<SpriteRenderer> ();
 			spriteR.material = diamodSpriteMat;
-			spriteR.sprite = sprite.sprite;
+			spriteR.sprite = icon.sprite;
 			spriteR.sortingLayerName = "UI";
 			spriteR.sortingOrder = 5;
-			var collider = newobj.AddComponent<BoxCollider2D> ();
+			var collider = sticker.AddComponent<BoxCollider2D> ();
 			collider.isTrigger = true;
-			var drager = newobj.AddComponent<SpriteDrag> ();
+			var drager = sticker.AddComponent<SpriteDrag> ();
 			drager.dragCheckUGUI = false;
 			drager.dragOffsetZ = -1;
 			drager.isDragOriginPoint = true;
@@ -229,10 +229,10 @@ public class NotebookPopup : BasePopUp
 				// zero and is removed.
 				var colliders = Physics2D.OverlapPointAll (obj.transform.position, 1 << LayerMask.NameToLayer ("UI"));
 				if (colliders == null || colliders.Length == 0) {
-					var temp = obj.transform;
+					var stickerTransform = obj.transform;
 					Destroy (obj);
-					temp.DOScale (Vector3.zero, 0.5f).SetEase (Ease.InBack).OnComplete (() => {
-						Destroy (temp.gameObject);
+					stickerTransform.DOScale (Vector3.zero, 0.5f).SetEase (Ease.InBack).OnComplete (() => {
+						Destroy (stickerTransform.gameObject);
 					});
 				}
 			};
