@@ -242,14 +242,14 @@ public class MakeupGameViewController : BaseView
             DestroyImmediate(needDels[i]);
         }
 
-        // If the popup's eyeContainer has no child named "Diamods", earRoot is null and the loop
+        // If the popup's eyeContainer has no child named "Diamods", diamonds is null and the loop
         // below throws.
-        Transform earRoot = ctr.eyeContainer.Find("Diamods");
+        Transform diamonds = ctr.eyeContainer.Find("Diamods");
 
 
         // This changes the popup's own sprites; copies made afterwards inherit the Default sorting
         // and lose the Collider2D and SpriteDrag, so they cannot be dragged on the face.
-        SpriteRenderer[] renders = earRoot.GetComponentsInChildren<SpriteRenderer>(true);
+        SpriteRenderer[] renders = diamonds.GetComponentsInChildren<SpriteRenderer>(true);
         foreach (SpriteRenderer item in renders)
         {
             item.sortingLayerName = "Default";
@@ -259,7 +259,7 @@ public class MakeupGameViewController : BaseView
         }
 
 
-        Transform tra = Instantiate(earRoot);
+        Transform tra = Instantiate(diamonds);
         tra.parent = eyeContainer;
         // The first copy is mirrored on X with a scale of -1 for the opposite side; the second
         // keeps scale 1.
@@ -267,7 +267,7 @@ public class MakeupGameViewController : BaseView
         tra.localPosition = new Vector3(1.766f, 1.334f, -0.9f);
         tra.localRotation = Quaternion.Euler(0, 0, 9.91f);
 
-        tra = Instantiate(earRoot);
+        tra = Instantiate(diamonds);
         tra.parent = eyeContainer;
         tra.localScale = new Vector3(1, 1, 1);
         tra.localPosition = new Vector3(-2.234f, 0.619f, -0.9f);
