@@ -57,7 +57,7 @@ public class FacialCarePageViewController : BaseView
 
     private int m_Tool2State;
 
-    bool m_Tool5Com;
+    bool m_Tool1Com;
 
     Eyebrow m_CurrentDragEyebrow;
 
@@ -200,7 +200,7 @@ public class FacialCarePageViewController : BaseView
 
         // CheckTool6Complete needs this flag, so step 1 only completes after foaming and then
         // cleaning.
-        m_Tool5Com = true;
+        m_Tool1Com = true;
 
         // This is Unity's null check, so a destroyed renderer is skipped.
         if (faceDiry)
@@ -228,7 +228,7 @@ public class FacialCarePageViewController : BaseView
 
     public void CheckTool6Complete()
     {
-        if (m_Tool5Com && !FacialCarePageManager.Instance.STEP_1)
+        if (m_Tool1Com && !FacialCarePageManager.Instance.STEP_1)
         {
             FacialCarePageManager.Instance.quanpingParticle.Play();
             FacialCarePageManager.Instance.STEP_1 = true;
