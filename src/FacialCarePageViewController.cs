@@ -270,7 +270,7 @@ public class FacialCarePageViewController : BaseView
     /// If an eyebrow is still held here, it wasn't dropped on the plate, so it goes back to the
     /// face. Otherwise the tweezers just close.
     /// </summary>
-    private void OnTool2EndDrag(UGUIDrag tool, UnityEngine.EventSystems.PointerEventData pointData)
+    private void OnTool2EndDrag(UGUIDrag drager, UnityEngine.EventSystems.PointerEventData pointData)
     {
         HidePlate();
 
@@ -285,7 +285,7 @@ public class FacialCarePageViewController : BaseView
         }
         else
         {
-            Animator animator = tool.dragTarget.GetComponent<Animator>();
+            Animator animator = drager.dragTarget.GetComponent<Animator>();
             animator.Play("EyelashClose");
         }
     }
