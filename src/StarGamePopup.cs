@@ -62,8 +62,7 @@ public class StarGamePopup : BasePopUp
         // The block layer is shown and removed within this call; the InitGame delay runs with
         // input open.
         BlockLayer.Show( "BlockLayer2");
-        Transform selectedTransform = container.Find("GameRoot");
-        m_SelectedStyleRoot = selectedTransform;
+        m_SelectedStyleRoot = container.Find("GameRoot");
         StartCoroutine(InitGame());
         BlockLayer.Remove();
     }
@@ -140,11 +139,11 @@ public class StarGamePopup : BasePopUp
     /// </summary>
     public void ShowFlashTips()
     {
-        UnityEngine.UI.Image mask = m_SelectedStyleRoot.Find("FlashTips").GetComponent<UnityEngine.UI.Image>();
+        Image flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
         // Killing the running fade keeps quick Show and Hide calls from overlapping. Hide waits
         // 0.4 s and then fades over 0.2 s.
-        mask.DOKill();
-        mask.DOFade(1, 0.2f);
+        flashTips.DOKill();
+        flashTips.DOFade(1, 0.2f);
     }
 
     /// <summary>
@@ -152,9 +151,9 @@ public class StarGamePopup : BasePopUp
     /// </summary>
     public void HideFlashTips()
     {
-        UnityEngine.UI.Image mask = m_SelectedStyleRoot.Find("FlashTips").GetComponent<UnityEngine.UI.Image>();
-        mask.DOKill();
-        mask.DOFade(0, 0.2f).SetDelay(0.4f);
+        Image flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        flashTips.DOKill();
+        flashTips.DOFade(0, 0.2f).SetDelay(0.4f);
     }
 
     public void ClosePopup()
