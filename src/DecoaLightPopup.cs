@@ -199,16 +199,16 @@ public class DecoaLightPopup : BasePopUp
     }
     public void ShowFlashTips()
     {
-        var flag = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        var flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
         // Killing the running fade first keeps show and hide from fighting.
-        flag.DOKill();
-        flag.DOFade(1, 0.2f);
+        flashTips.DOKill();
+        flashTips.DOFade(1, 0.2f);
     }
     public void HideFlashTips()
     {
-        var flag = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
-        flag.DOKill();
-        flag.DOFade(0, 0.2f).SetDelay(0.4f);
+        var flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        flashTips.DOKill();
+        flashTips.DOFade(0, 0.2f).SetDelay(0.4f);
     }
 
     public void ClosePopup()
