@@ -175,8 +175,7 @@ public class PartyDecoaViewController : BaseView
 		tool.enabled = false;
 		tool.SetDragEnable(false);
 		Sequence seq = DOTween.Sequence();
-		var trans = tool.currentCollider.transform;
-		seq.Append(tool.drager.dragTarget.DOMove(trans.position, 0.4f));
+		seq.Append(tool.drager.dragTarget.DOMove(tool.currentCollider.transform.position, 0.4f));
 		seq.Play();
 		BlockLayer.Show("BlockLayer2");
 		seq.OnComplete(() =>
@@ -221,8 +220,7 @@ public class PartyDecoaViewController : BaseView
 		tool.SetDragEnable(false);
 		tool.enabled = false;
 		Sequence seq = DOTween.Sequence();
-		var trans = tool.currentCollider.transform;
-		seq.Append(tool.drager.dragTarget.DOJump(trans.position, 1, 1, 0.4f));
+		seq.Append(tool.drager.dragTarget.DOJump(tool.currentCollider.transform.position, 1, 1, 0.4f));
 		seq.Play();
 		BlockLayer.Show("BlockLayer2");
 		AudioManager.Instance.PlaySoundEffect("Common/great");
@@ -457,7 +455,7 @@ public class PartyDecoaViewController : BaseView
 			var scaleY = (1136f / Screen.height / 0.94f);
 			var scaleX = (1136f / Screen.height / 1.4f);
 			var screenRatio = 1.4791666f;
-			var curRatio = (float)Screen.height / (float)Screen.width;
+			var curRatio = (float)Screen.height / Screen.width;
 			if (curRatio < screenRatio)
 			{
 				scaleY = (768f / Screen.width / 0.94f);
