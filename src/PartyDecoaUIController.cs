@@ -239,8 +239,7 @@ public class PartyDecoaUIController : MonoBehaviour {
             // Closing the blanket bar zooms out every time, but completes STEP_1 only once.
             if (m_SecondContent.childCount == 1)
             {
-                Transform t = m_SecondContent.GetChild(0);
-                if (t == m_BlanketIcons)
+                if (m_SecondContent.GetChild(0) == m_BlanketIcons)
                 {
                     AudioManager.Instance.PlaySoundEffect("Level_Party/sosoft");
                     PartyDecoaManager.Instance.viewController.ZoomOut();
