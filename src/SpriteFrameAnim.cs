@@ -91,7 +91,7 @@ public class SpriteFrameAnim : MonoBehaviour
                 if (t)
                 {
                     t.wrapMode = TextureWrapMode.Clamp;
-                    m_Frames[i] = Sprite.Create(t, new Rect(0f, 0f, (float)t.width, (float)t.height), Vector2.one * 0.5f, 100f, 0u, SpriteMeshType.FullRect);
+                    m_Frames[i] = Sprite.Create(t, new Rect(0f, 0f, t.width, t.height), Vector2.one * 0.5f, 100f, 0, SpriteMeshType.FullRect);
                     t.name = m_FramesPath[i];
                 }
                 else
