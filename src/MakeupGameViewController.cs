@@ -342,7 +342,7 @@ public class MakeupGameViewController : BaseView
         m_OldLeftEyelash.gameObject.SetActive(false);
         m_OldRightEyelash.gameObject.SetActive(false);
 
-        string texturePath = string.Concat("Level_Makeup/Eyelash/", index, ".png");
+        string texturePath = "Level_Makeup/Eyelash/" + index + ".png";
 
 
         StartCoroutine(LoadSpriteAndReplace(texturePath, leftEyelash));
@@ -417,7 +417,6 @@ public class MakeupGameViewController : BaseView
         tool.SetDragEnable(false);
         tool.enabled = false;
         Sequence moveSeq = DOTween.Sequence();
-        Transform zoneTransform = tool.currentCollider.transform;
         tool.drager.dragTarget.DOScale(Vector3.one * 0.85f, 0.4f);
         moveSeq.Append(tool.drager.dragTarget.DOMove(tool.currentCollider.transform.position, 0.4f));
         moveSeq.Play();

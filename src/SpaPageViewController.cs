@@ -350,7 +350,6 @@ public class SpaPageViewController : BaseView {
 		tool.SetDragEnable(false);
 		tool.enabled = false;
 		Transform target = tool.drager.dragTarget;
-		Vector3 offset = tool.drager.orginToTriggerOffset;
 		// The fade sequence takes 3.4 s (0.6+0.8+0.6+0.8+0.6) and lowers alpha 1 → 0.6 → 0.3 → 0
 		// in time with the dabs. The dabs finish by about 2.7 s, before the tool is sent back.
 		target.DOScale(0.3f, 0.3f);
