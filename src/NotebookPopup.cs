@@ -192,7 +192,7 @@ public class NotebookPopup : BasePopUp
 	{
 		// At most 20 stickers; past that, only an error sound plays.
 		if (m_StickersContainer.childCount < 20) {
-			GamePageManager.gamePageInstance.SetSounds (new string[6] {
+			GamePageManager.gamePageInstance.SetSounds (new string[] {
 				"Common/great",
 				"Common/nice",
 				"Common/good_job",
@@ -258,7 +258,7 @@ public class NotebookPopup : BasePopUp
 	/// <param name="index">Index.</param>
 	public void ChangePhoto (int index)
 	{
-		GamePageManager.gamePageInstance.SetSounds (new string[6] {
+		GamePageManager.gamePageInstance.SetSounds (new string[] {
 			"Common/great",
 			"Common/nice",
 			"Common/good_job",
@@ -280,7 +280,7 @@ public class NotebookPopup : BasePopUp
 	/// <param name="index">Index.</param>
 	public void ChangePhotoPaper (int index)
 	{
-		GamePageManager.gamePageInstance.SetSounds (new string[6] {
+		GamePageManager.gamePageInstance.SetSounds (new string[] {
 			"Common/great",
 			"Common/nice",
 			"Common/good_job",
@@ -301,7 +301,7 @@ public class NotebookPopup : BasePopUp
 	/// <param name="index">Index.</param>
 	public void ChangeBorder (int index)
 	{
-		GamePageManager.gamePageInstance.SetSounds (new string[6] {
+		GamePageManager.gamePageInstance.SetSounds (new string[] {
 			"Common/great",
 			"Common/nice",
 			"Common/good_job",

@@ -186,8 +186,7 @@ public class SpaPageManager : GamePageManager
 
         text.text = string.Empty;
         AudioManager.Instance.PlayMusic("UI/Type", 1f, true, true);
-        text.DOText("Hi there, my name is Mr.Clooney. I work for CVW, the TV station. I think you are superstar material!" +
-            "", 9f).OnComplete(delegate
+        text.DOText("Hi there, my name is Mr.Clooney. I work for CVW, the TV station. I think you are superstar material!", 9f).OnComplete(delegate
             {
                 AudioManager.Instance.StopMusicByPath("UI/Type");
             });
