@@ -1,5 +1,5 @@
 /// <summary>
-/// The bag shown close up; closing it completes the bag job on the page.
+/// The bag shown close up; closing it completes the bag step on the page.
 /// </summary>
 public class BagPopup : BasePopUp
 {
