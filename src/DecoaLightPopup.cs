@@ -19,7 +19,7 @@ public class DecoaLightPopup : BasePopUp
     List<Sprite> m_LoadedSprites = new List<Sprite>();
     bool m_Finish = false;
     public Text m_Progress = null;
-    Transform m_SelectedStyleRoot = null;
+    Transform m_GameRoot = null;
 
     protected override void OnStart()
     {
@@ -90,12 +90,12 @@ public class DecoaLightPopup : BasePopUp
     {
         // Input stays blocked until every load callback has counted down.
         BlockLayer.Show("BlockLayer2");
-        var _container = container.Find("GameRoot");
-        m_SelectedStyleRoot = _container;
-        m_Parts = _container.Find("Parts");
-        m_BottomPosints = _container.Find("BottomPart");
-        m_TopParts = _container.Find("TopPartPoints");
-        m_Unbroken = _container.Find("Top");
+        var gameRoot = container.Find("GameRoot");
+        m_GameRoot = gameRoot;
+        m_Parts = gameRoot.Find("Parts");
+        m_BottomPosints = gameRoot.Find("BottomPart");
+        m_TopParts = gameRoot.Find("TopPartPoints");
+        m_Unbroken = gameRoot.Find("Top");
 
         int _partsCount = 5;
         // The whole image, then two images a part.
@@ -199,14 +199,14 @@ public class DecoaLightPopup : BasePopUp
     }
     public void ShowFlashTips()
     {
-        var flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        var flashTips = m_GameRoot.Find("FlashTips").GetComponent<Image>();
         // Killing the running fade first keeps show and hide from fighting.
         flashTips.DOKill();
         flashTips.DOFade(1, 0.2f);
     }
     public void HideFlashTips()
     {
-        var flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        var flashTips = m_GameRoot.Find("FlashTips").GetComponent<Image>();
         flashTips.DOKill();
         flashTips.DOFade(0, 0.2f).SetDelay(0.4f);
     }

@@ -26,7 +26,7 @@ public class StarGamePopup : BasePopUp
     public Image m_Bg;
     public Image m_Star;
     public Image m_StarBright;
-    private Transform m_SelectedStyleRoot;
+    private Transform m_GameRoot;
 
     protected override void OnStart()
     {
@@ -62,7 +62,7 @@ public class StarGamePopup : BasePopUp
         // The block layer is shown and removed within this call; the InitGame delay runs with
         // input open.
         BlockLayer.Show( "BlockLayer2");
-        m_SelectedStyleRoot = container.Find("GameRoot");
+        m_GameRoot = container.Find("GameRoot");
         StartCoroutine(InitGame());
         BlockLayer.Remove();
     }
@@ -139,7 +139,7 @@ public class StarGamePopup : BasePopUp
     /// </summary>
     public void ShowFlashTips()
     {
-        Image flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        Image flashTips = m_GameRoot.Find("FlashTips").GetComponent<Image>();
         // Killing the running fade keeps quick Show and Hide calls from overlapping. Hide waits
         // 0.4 s and then fades over 0.2 s.
         flashTips.DOKill();
@@ -151,7 +151,7 @@ public class StarGamePopup : BasePopUp
     /// </summary>
     public void HideFlashTips()
     {
-        Image flashTips = m_SelectedStyleRoot.Find("FlashTips").GetComponent<Image>();
+        Image flashTips = m_GameRoot.Find("FlashTips").GetComponent<Image>();
         flashTips.DOKill();
         flashTips.DOFade(0, 0.2f).SetDelay(0.4f);
     }
