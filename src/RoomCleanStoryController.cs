@@ -98,7 +98,7 @@ public class RoomCleanStoryController : BaseView
 		RoomCleanManager.Instance.StartGame();
 	}
 
-	public void StopDrowningAnim()
+	public void StopStoryAnim()
 	{
 		// This ends StartStoryAnim only if it was started on this component, so StartGame is then
 		// never reached.

@@ -528,7 +528,7 @@ public class RoomCleanViewController : BaseView
 		// Stops ShowAnim so no further dialogue lines appear after skipping.
 		this.StopAllCoroutines();
 
-		RoomCleanManager.Instance.storyController.StopDrowningAnim();
+		RoomCleanManager.Instance.storyController.StopStoryAnim();
 		DialogManager.GetInstance().SetActive(false);
 		DialogManager.GetInstance().HideAll();
 
