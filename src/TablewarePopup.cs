@@ -98,9 +98,9 @@ public class TablewarePopup : BasePopUp
 		m_LoadCount = length * 2;
 		for (int i = 1; i <= length; i++) {
 			if (i <= length) {
-				var name = "Level_RoomClean/Tableware/Part/" + index + "_" + i + ".png";
-				StartCoroutine (LoadSpriteAndReplace (name, m_Parts.Find ("Part" + i).GetComponent <Image> (), LoadCallback));
-				StartCoroutine (LoadSpriteAndReplace (name, m_Top.Find ("Part" + i).GetComponent <Image> (), LoadCallback));
+				var path = "Level_RoomClean/Tableware/Part/" + index + "_" + i + ".png";
+				StartCoroutine (LoadSpriteAndReplace (path, m_Parts.Find ("Part" + i).GetComponent <Image> (), LoadCallback));
+				StartCoroutine (LoadSpriteAndReplace (path, m_Top.Find ("Part" + i).GetComponent <Image> (), LoadCallback));
 			}
 		}
 	}
