@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
-// The FacialCare level played through the example's scene and commands, one job a test.
+// The FacialCare level played through the example's scene and commands, one task a test.
 public class FacialCareTests : LevelTests
 {
     Host m_Host;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The Makeup level played through the example's scene and commands, one job a test.
+// The Makeup level played through the example's scene and commands, one task a test.
 public class MakeupTests : LevelTests
 {
     static readonly string[] Hair = { "drag Tool1 HairZone 7" };
@@ -16,12 +16,12 @@ public class MakeupTests : LevelTests
     static readonly string[] Bag = { "drag Bag BagZone", "click BtnClose", "wait 1" };
 
     // Starts the level, lets the opening play, then runs the commands.
-    Host Play(params string[][] jobs)
+    Host Play(params string[][] tasks)
     {
         Host host = new Host(m_Out);
         host.Start("Makeup");
         host.Run("wait 2");
-        foreach (string command in jobs.SelectMany(j => j))
+        foreach (string command in tasks.SelectMany(j => j))
         {
             host.Run(command);
         }

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The PartyDecoa level played through the example's scene and commands, one job a test.
+// The PartyDecoa level played through the example's scene and commands, one task a test.
 // The view's static s_BasketIsSet and s_LightIsSet stay set from one test to the next; every test
 // here finishes what it opens, so they do not change what it sees.
 public class PartyDecoaTests : LevelTests
@@ -21,11 +21,11 @@ public class PartyDecoaTests : LevelTests
     static readonly string[] Stars = { "drag Tool5 TelescopeSpot", "wait 1.5", "trace Point1 Point1 Point3 Point5 Point2 Point4 Point1", "wait 4" };
 
     // Starts the level, sweeps the leaves, then runs the commands.
-    Host Play(params string[][] jobs)
+    Host Play(params string[][] tasks)
     {
         Host host = new Host(m_Out);
         host.Start("PartyDecoa");
-        foreach (string command in new[] { Sweep }.Concat(jobs).SelectMany(j => j))
+        foreach (string command in new[] { Sweep }.Concat(tasks).SelectMany(j => j))
         {
             host.Run(command);
         }

@@ -5,23 +5,23 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The RoomClean level played through the example's scene and its command file, one job a test.
+// The RoomClean level played through the example's scene and its command file, one task a test.
 public class RoomCleanTests : LevelTests
 {
     Host m_Host;
 
     static RoomCleanManager Page => RoomCleanManager.Instance;
 
-    // Starts the level and plays example/RoomClean.txt up to the comment that starts with "# " + job
-    // (to its end without a job).
-    void PlayUntil(string job = null, [CallerFilePath] string here = "")
+    // Starts the level and plays example/RoomClean.txt up to the comment that starts with "# " + task
+    // (to its end without a task).
+    void PlayUntil(string task = null, [CallerFilePath] string here = "")
     {
         m_Host = new Host(m_Out);
         m_Host.Start("RoomClean");
         string file = Path.Combine(Path.GetDirectoryName(here), "..", "example", "RoomClean.txt");
         foreach (string line in File.ReadAllLines(file))
         {
-            if (job != null && line.StartsWith("# " + job))
+            if (task != null && line.StartsWith("# " + task))
             {
                 return;
             }

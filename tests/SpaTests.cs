@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The Spa level as a player runs it: the lock, then each job with the level opened by progress.
+// The Spa level as a player runs it: the lock, then each task with the level opened by progress.
 public class SpaTests : LevelTests
 {
     const string Hairband = "drag Tool1 Hair", Eyes = "drag Dropper EyeL\ndrag Dropper EyeR\nwait 1";
