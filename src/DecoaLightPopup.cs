@@ -90,12 +90,11 @@ public class DecoaLightPopup : BasePopUp
     {
         // Input stays blocked until every load callback has counted down.
         BlockLayer.Show("BlockLayer2");
-        var gameRoot = container.Find("GameRoot");
-        m_GameRoot = gameRoot;
-        m_Parts = gameRoot.Find("Parts");
-        m_BottomPosints = gameRoot.Find("BottomPart");
-        m_TopParts = gameRoot.Find("TopPartPoints");
-        m_Unbroken = gameRoot.Find("Top");
+        m_GameRoot = container.Find("GameRoot");
+        m_Parts = m_GameRoot.Find("Parts");
+        m_BottomPosints = m_GameRoot.Find("BottomPart");
+        m_TopParts = m_GameRoot.Find("TopPartPoints");
+        m_Unbroken = m_GameRoot.Find("Top");
 
         int _partsCount = 5;
         // The whole image, then two images a part.
